@@ -105,6 +105,7 @@ namespace LorusFree
             menuStrip1 = new System.Windows.Forms.MenuStrip();
             dateiToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             beendenToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            einstellungenToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             funktionenToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             sMLOptokopfToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             listeLöschenToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -804,10 +805,17 @@ namespace LorusFree
             // 
             // dateiToolStripMenuItem
             // 
-            dateiToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { beendenToolStripMenuItem });
+            dateiToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { einstellungenToolStripMenuItem, beendenToolStripMenuItem });
             dateiToolStripMenuItem.Name = "dateiToolStripMenuItem";
             dateiToolStripMenuItem.Size = new System.Drawing.Size(46, 20);
             dateiToolStripMenuItem.Text = "Datei";
+            // 
+            // einstellungenToolStripMenuItem
+            // 
+            einstellungenToolStripMenuItem.Name = "einstellungenToolStripMenuItem";
+            einstellungenToolStripMenuItem.Size = new System.Drawing.Size(120, 22);
+            einstellungenToolStripMenuItem.Text = "Einstellungen";
+            einstellungenToolStripMenuItem.Click += einstellungenToolStripMenuItem_Click;
             // 
             // beendenToolStripMenuItem
             // 
@@ -850,6 +858,7 @@ namespace LorusFree
             printToolStripMenuItem.Name = "printToolStripMenuItem";
             printToolStripMenuItem.Size = new System.Drawing.Size(200, 22);
             printToolStripMenuItem.Text = "Print";
+            printToolStripMenuItem.Click += buttonPrint_Click;
             // 
             // kommunikationLoggenToolStripMenuItem
             // 
@@ -999,6 +1008,7 @@ namespace LorusFree
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.ToolStripMenuItem dateiToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem beendenToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem einstellungenToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem hilfeToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem infoToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem funktionenToolStripMenuItem;

@@ -369,6 +369,7 @@ namespace LorusFree
         {
             //License aktivieren:
             axLorusAX1.LicenceCode("Unicode");
+            axLorusAX1.GlobalStatus += AxLorusAX1_GlobalStatus;
 
             _outputFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\SyvoDor_Software";
             if (!Directory.Exists(_outputFolder))
@@ -774,6 +775,7 @@ namespace LorusFree
                 toolStripMenuItem_DeleteAll.Text = EN_DELETE_DEVICE_LIST;
                 toolStripMenuItem_Edit.Text = EN_EDIT_SELECTED_ITEM;
                 toolStripMenuItem_Reset.Text = EN_LIST_RESET;
+                einstellungenToolStripMenuItem.Text = "Settings";
             }
             else if (lang == 1)
             {
@@ -812,6 +814,7 @@ namespace LorusFree
                 toolStripMenuItem_DeleteAll.Text = DE_DELETE_DEVICE_LIST;
                 toolStripMenuItem_Edit.Text = DE_EDIT_SELECTED_ITEM;
                 toolStripMenuItem_Reset.Text = DE_LIST_RESET;
+                einstellungenToolStripMenuItem.Text = "Einstellungen";
             }
             else if (lang == 2)
             {
@@ -850,6 +853,7 @@ namespace LorusFree
                 toolStripMenuItem_DeleteAll.Text = PL_DELETE_DEVICE_LIST;
                 toolStripMenuItem_Edit.Text = PL_EDIT_SELECTED_ITEM;
                 toolStripMenuItem_Reset.Text = PL_LIST_RESET;
+                einstellungenToolStripMenuItem.Text = "Ustawienia";
             }
 
         }
@@ -1452,6 +1456,83 @@ namespace LorusFree
         }
 
         /// <summary>
+        /// Runs the job that the flags name: the search by primary or secondary address, the
+        /// readout of all listed addresses, or else the single readout at _primAdr.
+        /// </summary>
+        private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        {
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            _Abort = false;
+            if (_SucheGestartet && _SucheSecondary)
+            {
+                Sscannen.Counter = 0;
+                Sscannen.Baudrate = (short)_baudrate;
+                SearchSecX(ref axLorusAX1, ref worker);
+            }
+            else if (_SucheGestartet)
+            {
+                for (int adr = 0; adr < 251 && !worker.CancellationPending; adr++)
+                {
+                    worker.ReportProgress(0, new SearchDevicesProgress(adr));
+                    if (!axLorusAX1.ReqUd2(adr))
+                    {
+                        continue;
+                    }
+                    int identno = axLorusAX1.GetIdentnrAsLong();
+                    int slot = -1;
+                    bool iddfound = true;
+                    for (int i = 1; i < 251 && iddfound; i++)
+                    {
+                        if (slot == -1 && !_P._listActive[i])
+                        {
+                            slot = i;
+                        }
+                        iddfound = _P._listIdento[i] != identno;
+                    }
+                    if (iddfound && slot > -1)
+                    {
+                        _P._listActive[slot] = true;
+                        _P._listIdento[slot] = identno;
+                        _P._listBaudrate[slot] = _baudrate;
+                        _P._listPrimAdr[slot] = adr;
+                        _P._listMbusMAN[slot] = axLorusAX1.GetManufrAsString();
+                        _P._listMbusMediumInt[slot] = axLorusAX1.GetMediumAsLong();
+                        _P._listMbusMediumString[slot] = axLorusAX1.GetMediumAsString();
+                        _P._listMbusVersion[slot] = axLorusAX1.GetVersion();
+                        _P._listSerial[slot] = axLorusAX1.GetFabricnoAsLong();
+                        _P._listDescription[slot] = "";
+                    }
+                    _anzahlGefundeneGeräte++;
+                    worker.ReportProgress(1, new SearchDevicesProgress(adr, identno, (byte)axLorusAX1.GetMediumAsLong(), (byte)axLorusAX1.GetVersion(),
+                                          axLorusAX1.GetManufrAsString(), axLorusAX1.GetMediumAsString(), _baudrate, axLorusAX1.GetText(1)));
+                }
+            }
+            else if (_AuslesungAlleGestartet)
+            {
+                foreach (int adr in _listPrimAdrToReadout)
+                {
+                    if (worker.CancellationPending)
+                    {
+                        break;
+                    }
+                    if (axLorusAX1.ReqUd2(adr))
+                    {
+                        worker.ReportProgress(1, new SearchDevicesProgress(adr, axLorusAX1.GetIdentnrAsLong(), (byte)axLorusAX1.GetMediumAsLong(), (byte)axLorusAX1.GetVersion(),
+                                              axLorusAX1.GetManufrAsString(), axLorusAX1.GetMediumAsString(), _baudrate, axLorusAX1.GetText(1)));
+                    }
+                    else
+                    {
+                        worker.ReportProgress(2, new SearchDevicesProgress(adr));
+                    }
+                }
+            }
+            else
+            {
+                _readoutOK = axLorusAX1.ReqUd2(_primAdr);
+            }
+        }
+
+        /// <summary>
         /// Runs on the UI thread. ProgressPercentage carries a status code, not a percentage. Code
         /// 1 marks a readout as OK or adds a new device, code 2 marks a failure, and any other code
         /// only updates the labels and the progress bar.
@@ -1470,6 +1551,7 @@ namespace LorusFree
                     labelInfo2.Text = string.Format(_formatPrimAdr, pr.PrimAdr);
                 }
                 labelSearchSecInfo.Text = pr.Info;
+                toolStripStatusLabelDevicesCounter.Text = _anzahlGefundeneGeräte.ToString();
                 int id = pr.ID;
                 // The bar wraps back to 0 rather than stopping, so the secondary search, which may
                 // report more than 250 steps, keeps animating.
@@ -1485,10 +1567,9 @@ namespace LorusFree
                 bool exists = false;
                 ListViewItem found = null;
 
-                // The readout is only shown and saved as "<language prefix><ID>.rtf" when an
-                // identity number and RTF text are both present. The file name uses the ID without
-                // leading zeros, while listViewDevices_SelectedIndexChanged looks files up by the
-                // padded ID from the list.
+                // The readout is only shown and saved as "<language prefix><8-digit ID>.rtf" when
+                // an identity number and RTF text are both present, under the name that
+                // listViewDevices_SelectedIndexChanged looks up.
                 if (id > -1 && pr.Rtf != null && pr.Rtf.Length > 0)
                 {
                     richTextBox2.Text = "";
@@ -1496,7 +1577,7 @@ namespace LorusFree
                     if (pr.ID > -1)
                     {
 
-                        string path = _outputRtbFolder + @"\" + FILE_PREFIX + pr.ID.ToString() + ".rtf";
+                        string path = _outputRtbFolder + @"\" + FILE_PREFIX + string.Format(_formatIdentno, pr.ID) + ".rtf";
                         try
                         {
                             using (StreamWriter sw = new StreamWriter(path, false, System.Text.Encoding.Default))
@@ -2123,8 +2204,14 @@ namespace LorusFree
         {
             if (listViewDevices.SelectedItems.Count > 0)
             {
-                // Removes the row only from the view. The device stays in _P and comes back on the
-                // next start.
+                // Frees the device's slot in _P too, so that it does not come back on the next start.
+                int slot = GetSlot(listViewDevices.SelectedItems[0]);
+                if (slot > 0)
+                {
+                    _P._listActive[slot] = false;
+                    _P._listIdento[slot] = -1;
+                    _P.Save();
+                }
                 listViewDevices.SelectedItems[0].Remove();
             }
         }
@@ -2134,7 +2221,33 @@ namespace LorusFree
             if (listViewDevices.SelectedItems.Count > 0)
             {
                 var tx = listViewDevices.SelectedItems[0];
+                string description = Microsoft.VisualBasic.Interaction.InputBox(toolStripMenuItem_Edit.Text, columnHeaderDescription.Text, tx.SubItems[_posDescription].Text);
+                tx.SubItems[_posDescription].Text = description;
+                int slot = GetSlot(tx);
+                if (slot > 0)
+                {
+                    _P._listDescription[slot] = description;
+                    _P.Save();
+                }
             }
+        }
+
+        /// <summary>
+        /// The slot of _P that holds the device of a list row, found by its ID; -1 when none does.
+        /// </summary>
+        private int GetSlot(ListViewItem item)
+        {
+            if (int.TryParse(item.SubItems[_posID].Text.Replace(" ", ""), out int ident))
+            {
+                for (int i = 1; i < 251; i++)
+                {
+                    if (_P._listActive[i] && _P._listIdento[i] == ident)
+                    {
+                        return i;
+                    }
+                }
+            }
+            return -1;
         }
 
         private void toolStripMenuItem_Reset_Click(object sender, EventArgs e)
@@ -2147,9 +2260,7 @@ namespace LorusFree
 
         private void toolStripMenuItem_DeleteAll_Click(object sender, EventArgs e)
         {
-            // Clears only the view. The buttons that delete the device list also clear and save
-            // _P.
-            listViewDevices.Items.Clear();
+            buttonDeleteDeviceList_Click(sender, e);
         }
 
         /// <summary>
@@ -2572,7 +2683,14 @@ namespace LorusFree
 
         private void kommunikationLoggenToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            checkBoxEnableLogFile.Checked = !checkBoxEnableLogFile.Checked;
+        }
 
+        private void einstellungenToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Einstellungen einstellungen = new Einstellungen();
+            einstellungen._language = _language;
+            einstellungen.ShowDialog(this);
         }
 
         private void toolStripSplitButton1_ButtonClick(object sender, EventArgs e)

@@ -1,5 +1,3 @@
-using SelvavanClass1;
-
 namespace LorusFree
 {
 	/// <summary>
