@@ -717,23 +717,23 @@ namespace LorusFree
         {
             _language = 0;
             axLorusAX1.Language = _language;
-            SetRTF(0);
             ChangeLanguage(_language);
+            SetRTF(0);
         }
         private void buttonGermany_Click(object sender, EventArgs e)
         {
             _language = 1;
             axLorusAX1.Language = _language;
-            SetRTF(0);
             ChangeLanguage(_language);
+            SetRTF(0);
         }
         private void buttonPolski_Click(object sender, EventArgs e)
         {
             _language = 2;
             // The Polish button passes language 0 to the library, as at start-up.
             axLorusAX1.Language = 0;
-            SetRTF(0);
             ChangeLanguage(_language);
+            SetRTF(0);
         }
         private void ChangeLanguage(int lang)
         {
