@@ -1386,6 +1386,10 @@ namespace LorusFree
                     tmp = tmp.Replace("\r", "");
                     tmp = tmp.Replace("\n", "");
                     tmp = tmp.ToLower();
+                    // The saved frame starts with the escape sequence; the parser takes the body
+                    // that follows it, as in live reception.
+                    var bodyStart = tmp.IndexOf("1b1b1b1b01010101");
+                    tmp = bodyStart > -1 ? tmp.Substring(bodyStart + 16) : tmp;
                     var databytes = StringToByteArray(tmp);
                     ParseSmlBuffer(databytes, false);
 

@@ -86,8 +86,7 @@ namespace LorusFree.Tests
             Ui.Click(form, "toolStripMenuItem1_Delete_Click");
             Ui.Run(() => list.Items[0].Selected = true);
             Ui.Post(() => Ui.Click(form, "toolStripMenuItem_Edit_Click"));
-            Ui.WaitUntil(() => Application.OpenForms.Count > 1);
-            Form input = Ui.Run(() => Application.OpenForms.Cast<Form>().Last());
+            Form input = Ui.Dialog();
             Ui.Run(() =>
             {
                 input.Controls.OfType<TextBox>().First().Text = "Keller";

@@ -81,6 +81,14 @@ namespace LorusFree.Tests
             return Run(() => Application.OpenForms.OfType<T>().First());
         }
 
+        /// <summary>The modal window (message, file or input box) that a posted handler has opened.</summary>
+        public static Form Dialog()
+        {
+            Func<Form> find = () => Application.OpenForms.Cast<Form>().FirstOrDefault(x => !(x is Form1) && !(x is SMLoptokopf));
+            WaitUntil(() => find() != null, 20);
+            return Run(find);
+        }
+
         public static string Folder => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SyvoDor_Software");
 
         public static ApplicationSettingsBase Settings =>
@@ -91,6 +99,7 @@ namespace LorusFree.Tests
         {
             if (fresh)
             {
+                CloseAll();
                 if (Directory.Exists(Folder))
                 {
                     Directory.Delete(Folder, true);
@@ -106,6 +115,9 @@ namespace LorusFree.Tests
         }
 
         public static void Close(Form form) => Run(() => form.Close());
+
+        /// <summary>Closes what an earlier test has left open.</summary>
+        public static void CloseAll() => Run(() => Application.OpenForms.Cast<Form>().ToList().ForEach(x => x.Close()));
 
         /// <summary>Opens the M-Bus port (COM1 of the serial line with the meter stand-in) at 9600 baud.</summary>
         public static void OpenPort(Form1 form, int port = 1)
