@@ -10,21 +10,6 @@ namespace LorusFree.Tests
 {
     public class PrintLogTests
     {
-        /// <summary>The printer's part: each page is drawn into a bitmap.</summary>
-        private class PagesController : PrintController
-        {
-            public readonly List<Bitmap> Pages = new List<Bitmap>();
-
-            public override Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
-            {
-                var page = new Bitmap(e.PageBounds.Width, e.PageBounds.Height);
-                Pages.Add(page);
-                Graphics graphics = Graphics.FromImage(page);
-                graphics.Clear(Color.White);
-                return graphics;
-            }
-        }
-
         [Fact]
         public void PrintingTheReadoutGivesTheNeededPagesWithItsFirstLineOnPageOne()
         {
@@ -32,16 +17,24 @@ namespace LorusFree.Tests
             RichTextBox box = Ui.Get<RichTextBox>(form, "richTextBox2");
             Ui.Run(() => box.Text = string.Join("\n", Enumerable.Range(1, 150).Select(i => "Zeile " + i)));
             PrintDocument document = Ui.Get<PrintDocument>(form, "printDocument1");
-            var controller = new PagesController();
+            // The printer's part (Mono prints only to an installed printer): each page is a bitmap.
+            var pages = new List<Bitmap>();
             Ui.Run(() =>
             {
-                document.PrintController = controller;
-                document.Print();
+                Ui.Call(form, "printDocument1_BeginPrint", document, new PrintEventArgs());
+                PrintPageEventArgs page;
+                do
+                {
+                    pages.Add(new Bitmap(850, 1100));
+                    Graphics graphics = Graphics.FromImage(pages.Last());
+                    graphics.Clear(Color.White);
+                    page = new PrintPageEventArgs(graphics, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), null);
+                    Ui.Call(form, "printDocument1_PrintPage", document, page);
+                }
+                while (page.HasMorePages && pages.Count < 10);
             });
-            Assert.Equal(3, controller.Pages.Count);
-            Bitmap page = controller.Pages[0];
-            int firstLine = document.DefaultPageSettings.Margins.Top + 5;
-            Assert.Contains(Enumerable.Range(0, page.Width), x => page.GetPixel(x, firstLine).GetBrightness() < 0.5f);
+            Assert.Equal(3, pages.Count);
+            Assert.Contains(Enumerable.Range(100, 100), x => pages[0].GetPixel(x, 105).GetBrightness() < 0.5f);
             Ui.Close(form);
         }
 

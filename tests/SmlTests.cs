@@ -90,8 +90,9 @@ namespace LorusFree.Tests
             Ui.Settings.Reload();
             Ui.Post(() => Ui.Start(false));
             window = Ui.OpenForm<SMLoptokopf>();
+            Form1 form2 = Ui.Run(() => Application.OpenForms.OfType<Form1>().Single());
             Ui.Close(window);
-            Ui.WaitUntil(() => !Application.OpenForms.OfType<Form1>().Any());
+            Ui.WaitUntil(() => !form2.Visible);
         }
     }
 }

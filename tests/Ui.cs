@@ -59,8 +59,10 @@ namespace LorusFree.Tests
             ?? o.GetType().BaseType.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
 
         /// <summary>Calls an event handler of the window, as a click does.</summary>
-        public static void Click(object o, string handler) =>
-            Run(() => o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { o, EventArgs.Empty }));
+        public static void Click(object o, string handler) => Run(() => Call(o, handler, o, EventArgs.Empty));
+
+        public static void Call(object o, string handler, params object[] args) =>
+            o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
 
         public static void WaitUntil(Func<bool> condition, int seconds = 60)
         {

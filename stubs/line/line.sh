@@ -11,10 +11,12 @@ for n in 1 2; do
     socat pty,raw,echo=0,link=COM$n pty,raw,echo=0,link=COM$n.dev & pids="$pids $!"
 done
 while [ ! -e COM1.dev ] || [ ! -e COM2.dev ]; do sleep 0.1; done
-python3 "$stubs/mbus-meter/mbus_meter.py" COM1.dev "$stubs/mbus-meter/meters.txt" & pids="$pids $!"
-python3 "$stubs/sml-meter/sml_meter.py" COM2.dev "$stubs/sml-meter/telegram.hex" & pids="$pids $!"
+python3 "$stubs/mbus-meter/mbus_meter.py" COM1.dev "$stubs/mbus-meter/meters.txt" & meters="$!"
+python3 "$stubs/sml-meter/sml_meter.py" COM2.dev "$stubs/sml-meter/telegram.hex" & meters="$meters $!"
 LD_PRELOAD="$stubs/line/ptyfix.so" MONO_IOMAP=all "$@"
 status=$?
+kill $meters 2>/dev/null
+wait $meters 2>/dev/null
 kill $pids 2>/dev/null
 rm -f COM1 COM1.dev COM2 COM2.dev
 exit $status
