@@ -1501,6 +1501,7 @@ namespace LorusFree
                         _P._listMbusVersion[slot] = axLorusAX1.GetVersion();
                         _P._listSerial[slot] = axLorusAX1.GetFabricnoAsLong();
                         _P._listDescription[slot] = "";
+                        _P._listSecondaryAddressingMode[slot] = false;
                     }
                     _anzahlGefundeneGeräte++;
                     worker.ReportProgress(1, new SearchDevicesProgress(adr, identno, (byte)axLorusAX1.GetMediumAsLong(), (byte)axLorusAX1.GetVersion(),
