@@ -86,8 +86,7 @@ namespace LorusFree.Tests
             Ui.Click(form, "toolStripMenuItem1_Delete_Click");
             Ui.Run(() => list.Items[0].Selected = true);
             Ui.Post(() => Ui.Click(form, "toolStripMenuItem_Edit_Click"));
-            Form input = Ui.Dialog();
-            Ui.Run(() =>
+            Ui.Answer(input =>
             {
                 input.Controls.OfType<TextBox>().First().Text = "Keller";
                 input.AcceptButton.PerformClick();

@@ -22,14 +22,12 @@ namespace LorusFree.Tests
         private static void OpenFile(SMLoptokopf window, string file)
         {
             Ui.Post(() => Ui.Click(window, "DateiEinlesenStripMenuItem1_Click"));
-            Form dialog = Ui.Dialog();
             OpenFileDialog open = Ui.Get<OpenFileDialog>(window, "openFileDialog1");
-            Ui.Run(() =>
+            Ui.Answer(dialog =>
             {
                 Ui.Get<ComboBox>(open, "fileNameComboBox").Text = file;
                 Ui.Get<Button>(open, "openSaveButton").PerformClick();
             });
-            Ui.WaitUntil(() => !dialog.Visible);
         }
 
         [Fact]
@@ -52,8 +50,7 @@ namespace LorusFree.Tests
             Assert.True(Ui.Run(() => Ui.Get<Button>(window, "buttonSave").Enabled));
 
             Ui.Post(() => Ui.Click(window, "buttonSave_Click"));
-            Form message = Ui.Dialog();
-            Ui.Run(() => message.Close());
+            Ui.Answer(message => message.Close());
             string file = Directory.GetFiles(Path.Combine(Path.GetDirectoryName(Ui.Folder), "Selvavan_Software", "SML"), "SML_*.txt").Single();
             Ui.Run(() => Ui.Get<ListView>(window, "listViewInfo").Items.Clear());
             OpenFile(window, file);

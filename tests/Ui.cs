@@ -83,12 +83,23 @@ namespace LorusFree.Tests
             return Run(() => Application.OpenForms.OfType<T>().First());
         }
 
-        /// <summary>The modal window (message, file or input box) that a posted handler has opened.</summary>
-        public static Form Dialog()
+        /// <summary>
+        /// Answers the modal window (message, file or input box) that a posted handler has opened, again
+        /// until it has closed: an answer given while the window is still being shown can be lost.
+        /// </summary>
+        public static void Answer(Action<Form> answer)
         {
-            Func<Form> find = () => Application.OpenForms.Cast<Form>().FirstOrDefault(x => !(x is Form1) && !(x is SMLoptokopf));
+            Func<Form> find = () => Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && !(x is Form1) && !(x is SMLoptokopf));
             WaitUntil(() => find() != null, 20);
-            return Run(find);
+            Form dialog = Run(find);
+            WaitUntil(() =>
+            {
+                if (dialog.Visible)
+                {
+                    answer(dialog);
+                }
+                return !dialog.Visible;
+            }, 20);
         }
 
         public static string Folder => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SyvoDor_Software");
