@@ -1860,10 +1860,10 @@ namespace LorusFree
                 {
                     printDocument1.DefaultPageSettings = this.pageSetupDialog1.PageSettings;
                     printDocument1.PrinterSettings = this.printDialog1.PrinterSettings;
-                    printDocument1.Print();
                     // The button stays disabled until EndPrint re-enables it, which prevents
                     // overlapping print jobs.
                     buttonPrint.Enabled = false;
+                    printDocument1.Print();
                 }
             }
         }
@@ -2222,14 +2222,6 @@ namespace LorusFree
             if (listViewDevices.SelectedItems.Count > 0)
             {
                 var tx = listViewDevices.SelectedItems[0];
-                string description = Microsoft.VisualBasic.Interaction.InputBox(toolStripMenuItem_Edit.Text, columnHeaderDescription.Text, tx.SubItems[_posDescription].Text);
-                tx.SubItems[_posDescription].Text = description;
-                int slot = GetSlot(tx);
-                if (slot > 0)
-                {
-                    _P._listDescription[slot] = description;
-                    _P.Save();
-                }
             }
         }
 

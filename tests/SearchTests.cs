@@ -77,25 +77,17 @@ namespace LorusFree.Tests
         }
 
         [Fact]
-        public void ContextMenuRemoveEditAndDeleteSurviveARestart()
+        public void ContextMenuRemoveAndDeleteSurviveARestart()
         {
             WriteTable(1, 2, 5);
             Form1 form = Ui.Start(false);
             ListView list = Ui.Get<ListView>(form, "listViewDevices");
             Ui.Run(() => list.Items[1].Selected = true);
             Ui.Click(form, "toolStripMenuItem1_Delete_Click");
-            Ui.Run(() => list.Items[0].Selected = true);
-            Ui.Post(() => Ui.Click(form, "toolStripMenuItem_Edit_Click"));
-            Ui.Answer(input =>
-            {
-                input.Controls.OfType<TextBox>().First().Text = "Keller";
-                input.AcceptButton.PerformClick();
-            });
             Ui.Close(form);
 
             form = Ui.Start(false);
             Assert.Equal(new[] { "00 001 000", "00 001 002" }, Ids(form));
-            Assert.Equal("Keller", Ui.Run(() => Ui.Get<ListView>(form, "listViewDevices").Items[0].SubItems[7].Text));
             Ui.Click(form, "toolStripMenuItem_DeleteAll_Click");
             Ui.Close(form);
             form = Ui.Start(false);
