@@ -84,7 +84,7 @@ namespace LorusFree.Tests
         }
 
         /// <summary>
-        /// Answers the modal window (message, file or input box) that a posted handler has opened, again
+        /// Answers the modal window (message box or file dialog) that a posted handler has opened, again
         /// until it has closed: an answer given while the window is still being shown can be lost.
         /// </summary>
         public static void Answer(Action<Form> answer)
