@@ -1331,7 +1331,7 @@ namespace LorusFree
                     }
                     else if (convertToRTH == "K")
                     {
-                        dbl = dbl * 9.0 / 5.0 + 32.0;
+                        dbl = dbl * 9.0 / 5.0;
                     }
                     else
                     {
@@ -1593,13 +1593,14 @@ namespace LorusFree
                     }
                 }
 
-                // Rows are matched by their formatted primary address, so two devices sharing an
-                // address map to the first of those rows.
+                // Rows are matched by their formatted primary address, and during a search by the
+                // ID as well, as devices that a search finds may share an address.
                 if (e.ProgressPercentage == 1)
                 {
                     foreach (ListViewItem item in listViewDevices.Items)
                     {
-                        if (item.SubItems[_posAddress].Text == string.Format(_formatPrimAdr, pr.PrimAdr))
+                        if (item.SubItems[_posAddress].Text == string.Format(_formatPrimAdr, pr.PrimAdr)
+                            && (!_SucheGestartet || item.SubItems[_posID].Text == string.Format(_formatIdentnoWithBlanks, pr.ID)))
                         {
                             exists = true;
                             found = item;
@@ -1810,11 +1811,12 @@ namespace LorusFree
             {
                 axLorusAX1.StopLogFile();
             }
-            // Gives a running job two chances, each followed by a 4 s wait, to stop before the
-            // port is released. The UI thread is blocked meanwhile, so worker progress and
-            // completion events cannot run during the wait.
+            // Aborts a running job and gives it two chances, each followed by a 4 s wait, to stop
+            // before the port is released. The UI thread is blocked meanwhile, so worker progress
+            // and completion events cannot run during the wait.
             if (backgroundWorker1.IsBusy)
             {
+                _Abort = true;
                 backgroundWorker1.CancelAsync();
                 System.Threading.Thread.Sleep(4000);
                 backgroundWorker1.CancelAsync();
@@ -1943,10 +1945,11 @@ namespace LorusFree
                     }
                     catch (IOException)
                     {
+                        txt = "";
+                        richTextBox2.Text = "";
                     }
 
-                    // If the read failed, txt still holds the ID text. It is non-empty and gets
-                    // assigned as RTF.
+                    // If the read failed, txt is empty and the box stays empty.
                     if (txt.Length > 0)
                     {
                         richTextBox2.Text = "";
@@ -2346,13 +2349,13 @@ namespace LorusFree
 
                     found = _L.SelectSecAdr(1, tmp, _sFFFF, _sFF, medium_Filter);
                     received = _L.GetReceiveBuffer(0, 1);
-                    // Error code 13 is treated as a collision on the bus. With maxTelegram = 500
-                    // the pause is 30 + 500 * 1000 ms, about 500 s, and it blocks the worker
-                    // thread for that whole time.
+                    // Error code 13 is treated as a collision on the bus. The pause lasts as long
+                    // as maxTelegram bytes of 11 bits take at the search's baud rate, about 2.3 s
+                    // at 2400 baud.
                     if (_L.GetLastErrorCode() == 13)
                     {
                         // verzögern:
-                        System.Threading.Thread.Sleep(30 + (maxTelegram * 1000));
+                        System.Threading.Thread.Sleep(30 + (maxTelegram * 11 * 1000 / Sscannen.Baudrate));
                         anySecContact = true;
                         found = false;
                         break;
@@ -2401,7 +2404,7 @@ namespace LorusFree
                         if (_L.GetLastErrorCode() == 13)
                         {
                             // verzögern:
-                            System.Threading.Thread.Sleep(30 + (maxTelegram * 1000));
+                            System.Threading.Thread.Sleep(30 + (maxTelegram * 11 * 1000 / Sscannen.Baudrate));
                             anySecContact = true;
                             found = false;
                             break;

@@ -51,14 +51,16 @@ namespace LorusFree.Tests
             Ui.Close(form);
         }
 
+        /// <summary>The listed device at address 1 stays beside the meter found there.</summary>
         [Fact]
         public void SecondarySearchSplitsTheMaskOfTwoMetersWithTheSameLastDigit()
         {
-            Form1 form = Ui.Start();
+            WriteTable(1);
+            Form1 form = Ui.Start(false);
             Ui.OpenPort(form);
             Ui.Run(() => Ui.Get<CheckBox>(form, "checkBoxSearchSecAdr").Checked = true);
             Search(form);
-            Assert.Equal(new[] { "01 234 561", "12 345 671", "87 654 322" }, Ids(form));
+            Assert.Equal(new[] { "00 001 000", "01 234 561", "12 345 671", "87 654 322" }, Ids(form));
             Ui.Close(form);
         }
 
