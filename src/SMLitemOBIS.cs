@@ -262,8 +262,10 @@ namespace LorusFree {
           bool bitLen2Byte_6 = (bArr[z] & E) == E;
           E = 112; ByteType = (byte)((bArr[z] & E) >> 4);
           E = 15;  ByteLen =  (byte)(bArr[z] & E);
+          // The two-byte length counts both TL bytes; one is taken off, as the one-byte length
+          // counts one.
           if(bitLen2Byte_6) {
-            z++; ByteLen = (byte)((ByteLen * 16) + bArr[z]);
+            z++; ByteLen = (byte)((ByteLen * 16) + bArr[z] - 1);
           }
           z++;
           if (ByteLen == 0 || ByteLen == 1) {
@@ -271,7 +273,7 @@ namespace LorusFree {
             _WertAsText = "";
           } else {
             // Types 5 and 6 are integers; only up to 8 payload bytes are summed as big-endian
-            // unsigned, so the sign of type 5 is not applied.
+            // unsigned, and a type 5 whose top bit is set is taken as two's complement.
             if(ByteType == 5 || ByteType == 6) {
               if(ByteLen < 10) {
                 decimal pot = 1;
@@ -280,8 +282,9 @@ namespace LorusFree {
                   _Wert += pot * (decimal)bArr[z + q];
                   pot *= 256;
                 }
-                // A scaler of exactly 1000 leaves the raw value unscaled, for Wh as well.
-                if(_Scaler != 1000) {
+                if(ByteType == 5 && bArr[z] > 127) _Wert -= pot;
+                // A scaler of exactly 1000 leaves a Wh value as it is, as Wh * 1000 / 1000 is kWh.
+                if(_Scaler != 1000 || _EinheitOriginal != "Wh") {
                   // For Wh the scaler is divided by 1000 to give kWh: raw 12345 with scaler 0.1
                   // becomes 1.2345.
                   if(_EinheitOriginal == "Wh") _Wert *= (_Scaler / 1000); else _Wert *= _Scaler;

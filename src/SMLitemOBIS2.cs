@@ -487,10 +487,12 @@ namespace LorusFree
                     indexOffset = 0x70;
                     type = (byte)((bytes[index] & indexOffset) >> 4);
                     length = (byte)((bytes[index] & 0x0f));
+                    // The two-byte length counts both TL bytes; one is taken off, as the one-byte
+                    // length counts one.
                     if (bxExtended)
                     {
                         ++index;
-                        length = (byte)(length * 0x10 + bytes[index]);
+                        length = (byte)(length * 0x10 + bytes[index] - 1);
                     }
                     ++index;
                     //keine Daten vorhanden
@@ -503,8 +505,8 @@ namespace LorusFree
                     {
 
                         // Types 5 and 6 are the SML signed and unsigned integers, read as a
-                        // big-endian magnitude. No two's complement is applied, so the sign of a
-                        // type-5 value is not taken into account.
+                        // big-endian magnitude. A type-5 value whose top bit is set is taken as
+                        // two's complement.
                         if (type == 0x05 || type == 0x06)
                         {
 
@@ -521,8 +523,13 @@ namespace LorusFree
                                     _Wert += factor * bytes[index + i];
                                     factor *= 0x100;
                                 }
-                                // wenn true, muss mit scaler multipliziert werden
-                                if (_Scaler != 1000)
+                                if (type == 0x05 && bytes[index] > 0x7F)
+                                {
+                                    _Wert -= factor;
+                                }
+                                // wenn true, muss mit scaler multipliziert werden; ein Wh-Wert mit
+                                // Scaler 1000 ist schon der kWh-Wert
+                                if (_Scaler != 1000 || _EinheitOriginal != "Wh")
                                 {
                                     // Zähler in kWh 
                                     if (_EinheitOriginal == "Wh")

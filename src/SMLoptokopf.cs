@@ -1399,6 +1399,8 @@ namespace LorusFree
                     {
                         var image = System.Drawing.Image.FromFile(Path.GetDirectoryName(openFileDialog1.FileName) + "\\" + imagefile);
 
+                        // The photo shown before is released, and with it its file.
+                        pictureBox1.Image?.Dispose();
                         pictureBox1.Image = image;
 
                         foreach (var prop in image.PropertyItems)
@@ -1434,6 +1436,8 @@ namespace LorusFree
         {
             // The start-at-once choice is stored in settings here, on every close of the form.
             Properties.Settings.Default.StartSMLfunctionAtOnce = checkBoxStartAtOnce.Checked;
+            // A running reception stops and its port is released.
+            COMclose();
         }
 
         /// <summary>

@@ -30,10 +30,9 @@ namespace LorusFree.Tests
             });
         }
 
-        [Fact]
-        public void LiveTelegramIsDecodedSavedAndReadBack()
+        /// <summary>A new window with reception started on COM2, the line of the SML meter stand-in.</summary>
+        private static SMLoptokopf StartReception()
         {
-            Ui.Close(Ui.Start());
             SMLoptokopf window = Open();
             Ui.Run(() =>
             {
@@ -42,10 +41,25 @@ namespace LorusFree.Tests
                 ports.SelectedItem = "COM2 - SML meter";
             });
             Ui.Click(window, "buttonCOMopen_Click");
+            return window;
+        }
+
+        [Fact]
+        public void LiveTelegramIsDecodedSavedAndReadBack()
+        {
+            Ui.Close(Ui.Start());
+            SMLoptokopf window = StartReception();
+            Ui.Close(window);
+            Assert.Null(Ui.Get<System.IO.Ports.SerialPort>(window, "_port1"));
+
+            window = StartReception();
             Ui.WaitUntil(() => Rows(window).Contains("1.8.0 12345.6789 kWh"), 30);
             string[] rows = Rows(window);
             Assert.Contains("2.8.0 456.7890 kWh", rows);
             Assert.Contains("16.7.0 523 W", rows);
+            Assert.Contains("36.7.0 -500 W", rows);
+            Assert.Contains("56.7.0 2000 W", rows);
+            Assert.Contains("199.130.5  " + string.Join(" ", Enumerable.Range(0x10, 48).Select(x => x.ToString("X2"))) + " ", rows);
             Assert.Null(Ui.Get<System.IO.Ports.SerialPort>(window, "_port1"));
             Assert.True(Ui.Run(() => Ui.Get<Button>(window, "buttonSave").Enabled));
 
