@@ -10,7 +10,7 @@ namespace LorusFree.Properties
     [GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.10.0.0")]
     internal sealed class Settings : ApplicationSettingsBase
     {
-        private static Settings defaultInstance = (Settings)Synchronized((SettingsBase)((object)new Settings()));
+        private static Settings defaultInstance = (Settings)Synchronized(new Settings());
 
         public static Settings Default
         {
