@@ -109,12 +109,12 @@ namespace LorusFree
                 {
                     return false;
                 }
-                SearchDevicesProgress progryObj = obj as SearchDevicesProgress;
-                if (progryObj == null)
+                SearchDevicesProgress other = obj as SearchDevicesProgress;
+                if (other == null)
                 {
                     return false;
                 }
-                return Equals(progryObj);
+                return Equals(other);
             }
 
             public int SortByNameAscending(string name1, string name2)
@@ -362,7 +362,7 @@ namespace LorusFree
 
         /// <summary>
         /// Creates the output folders, loads the device table and checks the library version. If
-        /// any folder cannot be created, or the library version does not start with pversion, the
+        /// any folder cannot be created, or the library version does not start with Program._Version, the
         /// form closes before any control is set up.
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
@@ -456,21 +456,18 @@ namespace LorusFree
             _LorusTaskVersion = File.Exists(path);
             _MWhDatFile = File.Exists(System.Windows.Forms.Application.StartupPath + @"\mwh.dat");
 
-            // Programmversion: 
-            string pversion = "V2024-07-13";
-
             _language = Properties.Settings.Default.Language;
-            if (!axLorusAX1.GetLibraryVersion().StartsWith(pversion))
+            if (!axLorusAX1.GetLibraryVersion().StartsWith(Program._Version))
             {
                 if (_language == 1)
                 {
                     // Substring(0, 11) throws if the library returns a version string shorter than
                     // 11 characters.
-                    path = "LorusA64.dll FEHLER\r\n" + "Falsche Version: \"" + axLorusAX1.GetLibraryVersion().Substring(0, 11) + "\"\r\n" + "Erwartete Version: \"" + pversion + "\"\r\n" + "Bitte installieren Sie die Software erneut.";
+                    path = "LorusA64.dll FEHLER\r\n" + "Falsche Version: \"" + axLorusAX1.GetLibraryVersion().Substring(0, 11) + "\"\r\n" + "Erwartete Version: \"" + Program._Version + "\"\r\n" + "Bitte installieren Sie die Software erneut.";
                 }
                 else
                 {
-                    path = "LorusA64.dll ERROR\r\n" + "wrong version: \"" + axLorusAX1.GetLibraryVersion().Substring(0, 11) + "\"\r\n" + "expected version: \"" + pversion + "\"\r\n" + "Please reinstall the software.";
+                    path = "LorusA64.dll ERROR\r\n" + "wrong version: \"" + axLorusAX1.GetLibraryVersion().Substring(0, 11) + "\"\r\n" + "expected version: \"" + Program._Version + "\"\r\n" + "Please reinstall the software.";
                 }
                 MessageBox.Show(path);
                 Close();
@@ -634,7 +631,7 @@ namespace LorusFree
         /// </summary>
         private bool LoadDeviceList()
         {
-            List<SearchDevicesProgress> ddd = new List<SearchDevicesProgress>(32);
+            List<SearchDevicesProgress> devices = new List<SearchDevicesProgress>(32);
             for (int i=1;i<251;i++)
             {
                 if (_P._listActive[i])
@@ -648,18 +645,18 @@ namespace LorusFree
                     searchDevice.MAN = _P._listMbusMAN[i];
                     searchDevice.Medium = _P._listMbusMediumString[i];
                     searchDevice.Rtf = "";
-                    ddd.Add(searchDevice);
+                    devices.Add(searchDevice);
                 }
             }
 
-            if (ddd.Count > 0)
+            if (devices.Count > 0)
             {
-                if (ddd.Count > 500)
+                if (devices.Count > 500)
                 {
-                    ddd.Clear();
+                    devices.Clear();
                 }
                 int nr = 1;
-                foreach (SearchDevicesProgress s in ddd)
+                foreach (SearchDevicesProgress s in devices)
                 {
                     ListViewItem item = new ListViewItem(nr.ToString());
                     item.SubItems.Add(string.Format(_formatPrimAdr, s.PrimAdr));
@@ -784,8 +781,7 @@ namespace LorusFree
                 buttonPrint.Text = "DRUCKEN";
                 printToolStripMenuItem.Text = buttonPrint.Text;
                 labelBusAddress.Text = "Busadresse";
-                columnHeaderAddress.Text = DE_ADDRESS;
-                columnHeaderNr.Text = "Nr.";
+                columnHeaderNr.Text = DE_NO;
                 columnHeaderAddress.Text = DE_ADDRESS;
                 columnHeaderID.Text = EN_ID;
                 columnHeaderMAN.Text = EN_MAN;
@@ -823,7 +819,7 @@ namespace LorusFree
                 buttonPrint.Text = "DRUK";
                 printToolStripMenuItem.Text = buttonPrint.Text;
                 labelBusAddress.Text = "Adres licznika";
-                columnHeaderNr.Text = "Nr.";
+                columnHeaderNr.Text = PL_NO;
                 columnHeaderAddress.Text = PL_ADDRESS;
                 columnHeaderID.Text = EN_ID;
                 columnHeaderMAN.Text = EN_MAN;
@@ -881,11 +877,11 @@ namespace LorusFree
                     // empty. The other types let the exception propagate.
                     ManagementObjectSearcher searcher = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_PnPEntity");
                     // Caption "USB-Serial Controller (COM7)"
-                    foreach (ManagementObject moporty in searcher.Get())
+                    foreach (ManagementObject entity in searcher.Get())
                     {
-                        if (moporty["Caption"] != null && moporty["Caption"].ToString().Contains("(COM"))
+                        if (entity["Caption"] != null && entity["Caption"].ToString().Contains("(COM"))
                         {
-                            ports.Add("serial port : " + moporty["Caption"]?.ToString());
+                            ports.Add("serial port : " + entity["Caption"]?.ToString());
                         }
                     }
                 }
@@ -912,13 +908,13 @@ namespace LorusFree
             }
             else if (type == 2)
             {
-                ManagementClass i_Entity = new ManagementClass("Win32_PnPEntity");
-                foreach (ManagementObject i_Inst in i_Entity.GetInstances())
+                ManagementClass pnpEntity = new ManagementClass("Win32_PnPEntity");
+                foreach (ManagementObject entity in pnpEntity.GetInstances())
                 {
-                    object name = i_Inst.GetPropertyValue("Name");
+                    object name = entity.GetPropertyValue("Name");
                     if (name != null && name.ToString().Contains("USB") && name.ToString().Contains("COM"))
                     {
-                        SerialPortInfo port = new SerialPortInfo(i_Inst);
+                        SerialPortInfo port = new SerialPortInfo(entity);
                         ports.Add(port.ToString());
                     }
                 }
@@ -1181,8 +1177,8 @@ namespace LorusFree
         }
         private void comboBoxBaudrate_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string i = (string)comboBoxBaudrate.SelectedItem;
-            _baudrate = int.Parse(i);
+            string selected = (string)comboBoxBaudrate.SelectedItem;
+            _baudrate = int.Parse(selected);
             if (_COMOpened)
             { 
                 axLorusAX1.SetBaudrate(_baudrate);
@@ -1209,11 +1205,11 @@ namespace LorusFree
         /// </summary>
         private int GetOptoParameter(out int baudrate)
         {
-            string i = (string)comboBoxBaudrateOpto.SelectedItem;
+            string selected = (string)comboBoxBaudrateOpto.SelectedItem;
             // Throws if no baudrate is selected, because SelectedItem is then null.
-            if (i.Length > 0)
+            if (selected.Length > 0)
             {
-                baudrate = int.Parse(i);
+                baudrate = int.Parse(selected);
             }
             else
             {
@@ -1634,11 +1630,11 @@ namespace LorusFree
                     // Round-trips the medium text through the ANSI code page and into UTF-16. The
                     // result equals the input except where the text contains characters that the
                     // code page cannot hold.
-                    var tmp = System.Text.Encoding.Default.GetBytes(pr.Medium);
-                    var utf8Tmp = System.Text.Encoding.Convert(System.Text.Encoding.Default, System.Text.Encoding.Unicode, tmp);
-                    var utf8String = new char[System.Text.Encoding.Unicode.GetCharCount(utf8Tmp, 0, utf8Tmp.Length)];
-                    System.Text.Encoding.Unicode.GetChars(utf8Tmp, 0, utf8Tmp.Length, utf8String, 0);
-                    item.SubItems.Add(new string(utf8String));
+                    var bytes = System.Text.Encoding.Default.GetBytes(pr.Medium);
+                    var unicodeBytes = System.Text.Encoding.Convert(System.Text.Encoding.Default, System.Text.Encoding.Unicode, bytes);
+                    var chars = new char[System.Text.Encoding.Unicode.GetCharCount(unicodeBytes, 0, unicodeBytes.Length)];
+                    System.Text.Encoding.Unicode.GetChars(unicodeBytes, 0, unicodeBytes.Length, chars, 0);
+                    item.SubItems.Add(new string(chars));
                     item.SubItems.Add(pr.Description);
                     item.SubItems.Add(pr.Baudrate.ToString());
                     listViewDevices.Items.Add(item);
@@ -1679,7 +1675,6 @@ namespace LorusFree
             buttonOpenCOM.Enabled = true;
             buttonDeleteDeviceList.Enabled = true;
 
-            string dean = "";
             if (_SucheGestartet)
             {
                 _SucheGestartet = false;
@@ -1708,18 +1703,17 @@ namespace LorusFree
                 switch (_language)
                 {
                     case 0:
-                        dean = EN_START_READOUT_ALL;
+                        buttonReadoutAll.Text = EN_START_READOUT_ALL;
                         break;
 
                     case 1:
-                        dean = DE_START_READOUT_ALL;
+                        buttonReadoutAll.Text = DE_START_READOUT_ALL;
                         break;
 
                     case 2:
-                        dean = PL_START_READOUT_ALL;
+                        buttonReadoutAll.Text = PL_START_READOUT_ALL;
                         break;
                 }
-                buttonReadoutAll.Text = dean;
                 buttonSearch.Enabled = true;
                 buttonReadoutAll.Enabled = true;
             }
@@ -1745,9 +1739,9 @@ namespace LorusFree
                     // shown only in the list and is not written into _P.
                     int ident = axLorusAX1.GetIdentnrAsLong();
                     bool exists = false;
-                    foreach (var item in listViewDevices.Items)
+                    foreach (ListViewItem item in listViewDevices.Items)
                     {
-                        if (((ListViewItem)item).SubItems[_posID].Text == string.Format(_formatIdentnoWithBlanks, ident))
+                        if (item.SubItems[_posID].Text == string.Format(_formatIdentnoWithBlanks, ident))
                         {
                             exists = true;
                             break;
@@ -1762,11 +1756,11 @@ namespace LorusFree
                         item.SubItems.Add(axLorusAX1.GetManufrAsString());
                         item.SubItems.Add(string.Format(_formatHEX, axLorusAX1.GetVersion()));
                         item.SubItems.Add(string.Format(_formatHEX, axLorusAX1.GetMediumAsLong()));
-                        var tmp = System.Text.Encoding.Default.GetBytes(axLorusAX1.GetMediumAsString());
-                        var utf8Tmp = System.Text.Encoding.Convert(System.Text.Encoding.Default, System.Text.Encoding.Unicode, tmp);
-                        var utf8String = new char[System.Text.Encoding.Unicode.GetCharCount(utf8Tmp, 0, utf8Tmp.Length)];
-                        System.Text.Encoding.Unicode.GetChars(utf8Tmp, 0, utf8Tmp.Length, utf8String, 0);
-                        item.SubItems.Add(new string(utf8String));
+                        var bytes = System.Text.Encoding.Default.GetBytes(axLorusAX1.GetMediumAsString());
+                        var unicodeBytes = System.Text.Encoding.Convert(System.Text.Encoding.Default, System.Text.Encoding.Unicode, bytes);
+                        var chars = new char[System.Text.Encoding.Unicode.GetCharCount(unicodeBytes, 0, unicodeBytes.Length)];
+                        System.Text.Encoding.Unicode.GetChars(unicodeBytes, 0, unicodeBytes.Length, chars, 0);
+                        item.SubItems.Add(new string(chars));
                         item.SubItems.Add("");
                         item.SubItems.Add(_baudrate.ToString());
                         listViewDevices.Items.Add(item);
@@ -1925,14 +1919,13 @@ namespace LorusFree
             {
                 string txt;
                 var sel = listViewDevices.SelectedItems[0];
-                // Column 1 is the primary address and column 2 the ID with blanks. The blanks are
-                // removed so the ID matches the name used by SetRTF.
-                txt = sel.SubItems[1].Text.Trim();
-                if (decimal.TryParse(txt, out decimal ppp))
+                // The blanks of the ID are removed so the ID matches the name used by SetRTF.
+                txt = sel.SubItems[_posAddress].Text.Trim();
+                if (decimal.TryParse(txt, out decimal primAdr))
                 {
-                    numericUpDownPrimAdr.Value = ppp;
+                    numericUpDownPrimAdr.Value = primAdr;
                 }
-                txt = sel.SubItems[2].Text.Replace(" ", "");
+                txt = sel.SubItems[_posID].Text.Replace(" ", "");
                 string path = _outputRtbFolder + @"\" + FILE_PREFIX + txt + ".rtf";
                 if (File.Exists(path))
                 {
@@ -1980,7 +1973,7 @@ namespace LorusFree
                     switch (_language)
                     {
                         case 0:
-                            buttonSearch.Text = "wait...";
+                            buttonSearch.Text = EN_WAIT;
                             break;
                         case 1:
                             buttonSearch.Text = DE_WAIT;
@@ -2009,7 +2002,7 @@ namespace LorusFree
                     switch (_language)
                     {
                         case 0:
-                            buttonSearch.Text = "wait...";
+                            buttonSearch.Text = EN_WAIT;
                             break;
                         case 1:
                             buttonSearch.Text = DE_WAIT;
@@ -2093,7 +2086,7 @@ namespace LorusFree
                     switch (_language)
                     {
                         case 0:
-                            buttonReadoutAll.Text = "wait...";
+                            buttonReadoutAll.Text = EN_WAIT;
                             break;
                         case 1:
                             buttonReadoutAll.Text = DE_WAIT;
@@ -2122,7 +2115,7 @@ namespace LorusFree
                     switch (_language)
                     {
                         case 0:
-                            buttonReadoutAll.Text = "wait...";
+                            buttonReadoutAll.Text = EN_WAIT;
                             break;
                         case 1:
                             buttonReadoutAll.Text = DE_WAIT;
@@ -2136,16 +2129,16 @@ namespace LorusFree
                 }
                 else
                 {
-                    foreach (var item in listViewDevices.Items)
+                    foreach (ListViewItem item in listViewDevices.Items)
                     {
-                        ((ListViewItem)item).BackColor = Color.White;
+                        item.BackColor = Color.White;
                     }
 
                     _listPrimAdrToReadout.Clear();
                     int nr;
-                    foreach (var item in listViewDevices.Items)
+                    foreach (ListViewItem item in listViewDevices.Items)
                     {
-                        string pAdr = ((ListViewItem)item).SubItems[_posAddress].Text;
+                        string pAdr = item.SubItems[_posAddress].Text;
                         // Rows sharing one primary address are read only once, because a duplicate
                         // address would address the same device.
                         if (int.TryParse(pAdr.Trim(), out nr) && !_listPrimAdrToReadout.Contains(nr))
@@ -2248,9 +2241,9 @@ namespace LorusFree
 
         private void toolStripMenuItem_Reset_Click(object sender, EventArgs e)
         {
-            foreach (var item in listViewDevices.Items)
+            foreach (ListViewItem item in listViewDevices.Items)
             {
-                ((ListViewItem)item).BackColor = Color.White;
+                item.BackColor = Color.White;
             }
         }
 
