@@ -1476,16 +1476,16 @@ namespace LorusFree
                     }
                     int identno = axLorusAX1.GetIdentnrAsLong();
                     int slot = -1;
-                    bool iddfound = true;
-                    for (int i = 1; i < 251 && iddfound; i++)
+                    bool isNew = true;
+                    for (int i = 1; i < 251 && isNew; i++)
                     {
                         if (slot == -1 && !_P._listActive[i])
                         {
                             slot = i;
                         }
-                        iddfound = _P._listIdento[i] != identno;
+                        isNew = _P._listIdento[i] != identno;
                     }
-                    if (iddfound && slot > -1)
+                    if (isNew && slot > -1)
                     {
                         _P._listActive[slot] = true;
                         _P._listIdento[slot] = identno;
@@ -2289,18 +2289,18 @@ namespace LorusFree
         /// a collision is split into ten masks, one per digit 0 to 9 at its rightmost wildcard.
         /// Returns false on every exit, because the loop only ends once working is false.
         /// </summary>
-        private bool SearchSecX(ref LORUSA64Lib.LorusAX _L, ref BackgroundWorker b_w)
+        private bool SearchSecX(ref LORUSA64Lib.LorusAX lorus, ref BackgroundWorker worker)
         {
             bool working = true;
-            string tmp, received;
+            string mask, received;
             SearchDevicesProgress pr;
             int maxTelegram = 500, identno;
             bool returnSecAdrFound;
             // Each mask is tried up to three times before it counts as silent.
             int sec_AdrLoop = 3;
             int adrCounter = -1;
-            int primADrCounter = -1;
-            bool iddfound = true;
+            int slot = -1;
+            bool isNew = true;
             char[] ziffern;
             short medium = 0;
 
@@ -2311,8 +2311,8 @@ namespace LorusFree
             List<string> serialnumbers = new List<string>(250);
             for (int i = 0; i < 10; i++)
             {
-                tmp = "FFFFFFF" + i.ToString();
-                serialnumbers.Add(tmp);
+                mask = "FFFFFFF" + i.ToString();
+                serialnumbers.Add(mask);
             }
             do
             {
@@ -2323,7 +2323,7 @@ namespace LorusFree
                 {
                     adrCounter = 0;
                 }
-                tmp = serialnumbers[adrCounter];
+                mask = serialnumbers[adrCounter];
                 // This is a shared counter on Sscannen and is never reset here. The stop check
                 // below (Counter > 500) therefore covers every call that uses the same Sscannen
                 // instance.
@@ -2336,16 +2336,16 @@ namespace LorusFree
                 {
                     // ist gerät im Netzwerk mit sek. Adresse erreichbar?
                     pr = new SearchDevicesProgress(0);
-                    pr.InfoSecAdr = tmp + " " + i.ToString();
+                    pr.InfoSecAdr = mask + " " + i.ToString();
                     pr.Info = serialnumbers.Count.ToString();
-                    b_w.ReportProgress(1, pr);
+                    worker.ReportProgress(1, pr);
 
-                    found = _L.SelectSecAdr(1, tmp, _sFFFF, _sFF, medium_Filter);
-                    received = _L.GetReceiveBuffer(0, 1);
+                    found = lorus.SelectSecAdr(1, mask, _sFFFF, _sFF, medium_Filter);
+                    received = lorus.GetReceiveBuffer(0, 1);
                     // Error code 13 is treated as a collision on the bus. The pause lasts as long
                     // as maxTelegram bytes of 11 bits take at the search's baud rate, about 2.3 s
                     // at 2400 baud.
-                    if (_L.GetLastErrorCode() == 13)
+                    if (lorus.GetLastErrorCode() == 13)
                     {
                         // verzögern:
                         System.Threading.Thread.Sleep(30 + (maxTelegram * 11 * 1000 / Sscannen.Baudrate));
@@ -2366,7 +2366,7 @@ namespace LorusFree
                     {
                         break;
                     }
-                    if (b_w.CancellationPending)
+                    if (worker.CancellationPending)
                     {
                         working = false;
                         break;
@@ -2381,20 +2381,20 @@ namespace LorusFree
                     {
                         // ist Gerät auch mit prim. Adresse erreichbar?					
                         pr = new SearchDevicesProgress(0);
-                        pr.InfoSecAdr = tmp + " " + i.ToString();
+                        pr.InfoSecAdr = mask + " " + i.ToString();
                         pr.Info = serialnumbers.Count.ToString();
-                        b_w.ReportProgress(1, pr);
+                        worker.ReportProgress(1, pr);
 
                         // A true result from ReqUd2 ends the retries at once, so the receive
                         // buffer is only read after a failed attempt.
-                        returnSecAdrFound = _L.ReqUd2(253);
+                        returnSecAdrFound = lorus.ReqUd2(253);
                         if (returnSecAdrFound == true)
                         {
                             break;
                         }
-                        received = _L.GetReceiveBuffer(0, 1);
+                        received = lorus.GetReceiveBuffer(0, 1);
 
-                        if (_L.GetLastErrorCode() == 13)
+                        if (lorus.GetLastErrorCode() == 13)
                         {
                             // verzögern:
                             System.Threading.Thread.Sleep(30 + (maxTelegram * 11 * 1000 / Sscannen.Baudrate));
@@ -2409,7 +2409,7 @@ namespace LorusFree
                             anySecContact = true;
                             break;
                         }
-                        if (b_w.CancellationPending)
+                        if (worker.CancellationPending)
                         {
                             working = false;
                             break;
@@ -2421,9 +2421,9 @@ namespace LorusFree
                 if (returnSecAdrFound == true)
                 {
                     // Gerät erkannt!
-                    serialnumbers.Remove(tmp);
+                    serialnumbers.Remove(mask);
                     
-                    ziffern = tmp.ToCharArray();
+                    ziffern = mask.ToCharArray();
                     // Scans from the rightmost character to find the last fixed digit. From there
                     // it sets up to eight positions, moving leftward, to 'F' and removes each
                     // resulting mask. For example, "12345678" leads to removal of "1234567F",
@@ -2432,10 +2432,10 @@ namespace LorusFree
                     {
                         if (ziffern[x] != 'F')
                         {
-                            char cy = 'F';
+                            char digit = 'F';
                             for (int m = 0; m < 8; m++)
                             {
-                                ziffern[x] = cy;
+                                ziffern[x] = digit;
                                 received = new string(ziffern);
                                 serialnumbers.Remove(received);
                                 x--;
@@ -2448,10 +2448,10 @@ namespace LorusFree
                         }
                     }
 
-                    _L.GetIdentnrAsString();
-                    identno = _L.GetIdentnrAsLong();
-                    medium = (short)_L.GetMediumAsLong();
-                    address = (short)_L.GetAddress();
+                    lorus.GetIdentnrAsString();
+                    identno = lorus.GetIdentnrAsLong();
+                    medium = (short)lorus.GetMediumAsLong();
+                    address = (short)lorus.GetAddress();
                     // An address outside 0 to 250 is stored as 0, so the device table only ever
                     // holds valid primary addresses.
                     if (address < 0 || address > 250)
@@ -2459,13 +2459,13 @@ namespace LorusFree
                         address = 0;
                     }
 
-                    primADrCounter = -1;
-                    iddfound = true;                    
+                    slot = -1;
+                    isNew = true;                    
                     // When OnlyWithPrimAdr0 is set, devices whose primary address is not 0 are
                     // skipped. They are reported as already present (code 11) rather than added.
                     if (Sscannen.OnlyWithPrimAdr0 && address != 0)
                     {
-                        iddfound = false;
+                        isNew = false;
                     }
                     else
                     {
@@ -2477,44 +2477,44 @@ namespace LorusFree
                         {
                             int id_d = _P._listIdento[i];
                             bool active = _P._listActive[i];
-                            if (primADrCounter == -1 && active == false)
+                            if (slot == -1 && active == false)
                             {
-                                primADrCounter = i;
+                                slot = i;
                             }
                             if (id_d == identno)
                             {
-                                iddfound = false;
+                                isNew = false;
                                 break;
                             }
                         }
                     }
-                    // If no free slot remains (primADrCounter is still -1), the device is silently
+                    // If no free slot remains (slot is still -1), the device is silently
                     // not stored.
-                    if (iddfound && primADrCounter > -1)
+                    if (isNew && slot > -1)
                     {
-                        _L.GetCounterValueAsLong(1000);
-                        _P._listActive[primADrCounter] = true;
-                        _P._listIdento[primADrCounter] = identno;
+                        lorus.GetCounterValueAsLong(1000);
+                        _P._listActive[slot] = true;
+                        _P._listIdento[slot] = identno;
                         // The stored baudrate is only ever raised, never lowered, by a search.
-                        if (_P._listBaudrate[primADrCounter] < Sscannen.Baudrate)
+                        if (_P._listBaudrate[slot] < Sscannen.Baudrate)
                         {
-                            _P._listBaudrate[primADrCounter] = Sscannen.Baudrate;
+                            _P._listBaudrate[slot] = Sscannen.Baudrate;
                         }
-                        _P._listMbusMediumString[primADrCounter] = _L.GetMediumAsString();
-                        _P._listMbusMediumInt[primADrCounter] = medium;
-                        _P._listDescription[primADrCounter] = "";
-                        _P._listPrimAdr[primADrCounter] = address;
-                        _P._listMbusMAN[primADrCounter] = _L.GetManufrAsString();
-                        _P._listSerial[primADrCounter] = _L.GetFabricnoAsLong();
-                        _P._listMbusVersion[primADrCounter] = (short)_L.GetVersion();
-                        _P._listSecondaryAddressingMode[primADrCounter] = true;
+                        _P._listMbusMediumString[slot] = lorus.GetMediumAsString();
+                        _P._listMbusMediumInt[slot] = medium;
+                        _P._listDescription[slot] = "";
+                        _P._listPrimAdr[slot] = address;
+                        _P._listMbusMAN[slot] = lorus.GetManufrAsString();
+                        _P._listSerial[slot] = lorus.GetFabricnoAsLong();
+                        _P._listMbusVersion[slot] = lorus.GetVersion();
+                        _P._listSecondaryAddressingMode[slot] = true;
                         // update list in form
-                        pr = new SearchDevicesProgress(address, identno, (byte)medium, (byte)_L.GetVersion(), _L.GetManufrAsString(), _L.GetMediumAsString(), _baudrate
+                        pr = new SearchDevicesProgress(address, identno, (byte)medium, (byte)lorus.GetVersion(), lorus.GetManufrAsString(), lorus.GetMediumAsString(), _baudrate
                                                        , axLorusAX1.GetText(1));
-                        b_w.ReportProgress(1, pr);
+                        worker.ReportProgress(1, pr);
                         _anzahlGefundeneGeräte++;
                     }
-                    else if (!iddfound)
+                    else if (!isNew)
                     {
                         // Meldung an Anwender: Gerät schon vorhanden!
                         pr = new SearchDevicesProgress(0);
@@ -2522,66 +2522,66 @@ namespace LorusFree
                         pr.Info = serialnumbers.Count.ToString();
                         // Progress code 11 signals "already in list". ProgressChanged only colours
                         // rows for codes 1 and 2, so this only updates the info labels.
-                        b_w.ReportProgress(11, pr);                        
+                        worker.ReportProgress(11, pr);                        
                     }
                 }
                 else if (anySecContact)
                 {
                     // evtl. mehrere Geräte haben sich gemeldet. einzeln abfragen:
-                    ziffern = tmp.ToCharArray();
+                    ziffern = mask.ToCharArray();
                     // A collision on a mask with no wildcard at all, meaning all eight digits are
                     // fixed, is taken as a device with exactly that number. It is stored without a
                     // successful readout, using whatever medium, address and manufacturer are
                     // still held from earlier in this call.
                     if (ziffern[0] != 'F')
                     {
-                        serialnumbers.Remove(tmp);
+                        serialnumbers.Remove(mask);
                         
-                        primADrCounter = -1;
-                        iddfound = true;
+                        slot = -1;
+                        isNew = true;
                         // The mask is only stored when all eight characters parse as an int. Hex
                         // digits A to E make the parse fail, and the number is then dropped.
-                        if (int.TryParse(tmp, out identno))
+                        if (int.TryParse(mask, out identno))
                         {
 
                             for (int i = 1; i < 251; i++)
                             {
                                 int id_d = _P._listIdento[i];
                                 bool active = _P._listActive[i];
-                                if (primADrCounter == -1 && active == false)
+                                if (slot == -1 && active == false)
                                 {
-                                    primADrCounter = i;
+                                    slot = i;
                                 }
                                 if (id_d == identno)
                                 {
-                                    iddfound = false;
+                                    isNew = false;
                                     break;
                                 }
                             }
 
-                            if (iddfound && primADrCounter > -1)
+                            if (isNew && slot > -1)
                             {
-                                _P._listActive[primADrCounter] = true;
-                                _P._listIdento[primADrCounter] = identno;
-                                if (_P._listBaudrate[primADrCounter] < Sscannen.Baudrate)
+                                _P._listActive[slot] = true;
+                                _P._listIdento[slot] = identno;
+                                if (_P._listBaudrate[slot] < Sscannen.Baudrate)
                                 {
-                                    _P._listBaudrate[primADrCounter] = Sscannen.Baudrate;
+                                    _P._listBaudrate[slot] = Sscannen.Baudrate;
                                 }
-                                _P._listSecondaryAddressingMode[primADrCounter] = true;
-                                _P._listMbusMediumString[primADrCounter] = _L.GetMediumAsString();
-                                _P._listMbusMediumInt[primADrCounter] = medium;
-                                _P._listDescription[primADrCounter] = "";
-                                _P._listPrimAdr[primADrCounter] = address;
-                                _P._listMbusMAN[primADrCounter] = _L.GetManufrAsString();
-                                _P._listSerial[primADrCounter] = _L.GetFabricnoAsLong();
-                                _P._listMbusVersion[primADrCounter] = (short)_L.GetVersion();
-                                _P._listSecondaryAddressingMode[primADrCounter] = true;
+                                _P._listSecondaryAddressingMode[slot] = true;
+                                _P._listMbusMediumString[slot] = lorus.GetMediumAsString();
+                                _P._listMbusMediumInt[slot] = medium;
+                                _P._listDescription[slot] = "";
+                                _P._listPrimAdr[slot] = address;
+                                _P._listMbusMAN[slot] = lorus.GetManufrAsString();
+                                _P._listSerial[slot] = lorus.GetFabricnoAsLong();
+                                _P._listMbusVersion[slot] = lorus.GetVersion();
+                                _P._listSecondaryAddressingMode[slot] = true;
                                 // update list in form
-                                pr = new SearchDevicesProgress(address, identno, (byte)medium, (byte)_L.GetVersion(), _L.GetManufrAsString(), _L.GetMediumAsString(), _baudrate
+                                pr = new SearchDevicesProgress(address, identno, (byte)medium, (byte)lorus.GetVersion(), lorus.GetManufrAsString(), lorus.GetMediumAsString(), _baudrate
                                                                , axLorusAX1.GetText(1));
 
 
-                                b_w.ReportProgress(1, pr);
+                                worker.ReportProgress(1, pr);
                                 _anzahlGefundeneGeräte++;
                             }
                         }
@@ -2595,14 +2595,14 @@ namespace LorusFree
                         {
                             if (ziffern[x] == 'F')
                             {
-                                serialnumbers.Remove(tmp);
-                                char cy = '0';
+                                serialnumbers.Remove(mask);
+                                char digit = '0';
                                 for (int m = 0; m < 10; m++)
                                 {
-                                    ziffern[x] = cy;
-                                    tmp = new string(ziffern);
-                                    serialnumbers.Add(tmp);
-                                    cy++;
+                                    ziffern[x] = digit;
+                                    mask = new string(ziffern);
+                                    serialnumbers.Add(mask);
+                                    digit++;
                                 }
                                 break;
                             }
@@ -2612,7 +2612,7 @@ namespace LorusFree
                 }
                 else
                 {
-                    serialnumbers.Remove(tmp);
+                    serialnumbers.Remove(mask);
                     anySecContact = false;
                 }
 
@@ -2622,7 +2622,7 @@ namespace LorusFree
                 {
                     working = false;
                 }
-                if (b_w.CancellationPending)
+                if (worker.CancellationPending)
                 {
                     working = false;
                 }
