@@ -35,7 +35,7 @@ namespace LorusFree
         private string _STOP;
         private string _ERROR;
         private string _DataReceptionHasEnded;
-        private string _DataReceiptionStarted;
+        private string _DataReceptionStarted;
         private string _ANZAHL_TELEGRAMME;
         private string _SML_AUSGABE_GESPEICHERT;
         private string _SAVE;
@@ -109,9 +109,9 @@ namespace LorusFree
                     Close();
                     return;
                 }
-                catch (Exception exceptio)
+                catch (Exception exception)
                 {
-                    MessageBox.Show(exceptio.Message);
+                    MessageBox.Show(exception.Message);
                     Close();
                     return;
                 }
@@ -129,9 +129,9 @@ namespace LorusFree
                 Close();
                 return;
             }
-            catch (Exception exceptio)
+            catch (Exception exception)
             {
-                MessageBox.Show(exceptio.Message);
+                MessageBox.Show(exception.Message);
                 Close();
                 return;
             }
@@ -161,7 +161,7 @@ namespace LorusFree
                 _ANZAHL_TELEGRAMME = "Number of telegrams:";
                 _SAVE = "Save [F3]";
                 _SML_AUSGABE_GESPEICHERT = "Received from the opto head SML data was saved in a file";
-                _DataReceiptionStarted = "Data reception started";
+                _DataReceptionStarted = "Data reception started";
                 _ErrorAtComPort = "ERROR at COM port ";
                 dateiToolStripMenuItem.Text = "File";
                 beendenToolStripMenuItem.Text = "Exit";
@@ -184,7 +184,7 @@ namespace LorusFree
                 _SML_AUSGABE_GESPEICHERT = "Empfangene vom Optokopf SML-Daten wurden in einer Datei gespeichert";
                 _DataReceptionHasEnded = "Datenempfang wurde beendet";
                 _ANZAHL_TELEGRAMME = "Anzahl der Telegramme:";
-                _DataReceiptionStarted = "Datenempfang gestartet";
+                _DataReceptionStarted = "Datenempfang gestartet";
                 _ErrorAtComPort = "Fehler am COM-Port ";
                 dateiToolStripMenuItem.Text = "Datei";
                 beendenToolStripMenuItem.Text = "Beenden";
@@ -207,7 +207,7 @@ namespace LorusFree
                 _SML_AUSGABE_GESPEICHERT = "Dane SML otrzymane z głowicy opto zostały zapisane do pliku";
                 _DataReceptionHasEnded = "Odbiór danych został zakończony";
                 _ANZAHL_TELEGRAMME = "Liczba telegramów:";
-                _DataReceiptionStarted = "Rozpoczęto odbiór danych";
+                _DataReceptionStarted = "Rozpoczęto odbiór danych";
                 _ErrorAtComPort = "Błąd na porcie COM ";
                 dateiToolStripMenuItem.Text = "Plik";
                 beendenToolStripMenuItem.Text = "Exit";
@@ -270,15 +270,13 @@ namespace LorusFree
 
         public string BufferToString(byte[] buffer, int len, int type)
         {
-            var _textBuffer = new StringBuilder(len * 3);
-
-            const string _formatX2 = "{0:X2}";
+            var text = new StringBuilder(len * 3);
 
             if (type < 1) // TYPE = 0 etc: all on one line
             {
                 for (var x = 0; x < len; x++)
                 {
-                    _textBuffer.Append(string.Format(_formatX2, buffer[x]) + " ");
+                    text.Append(string.Format(_formatX2, buffer[x]) + " ");
                 }
             }
             else // break after type bytes
@@ -287,7 +285,7 @@ namespace LorusFree
 
                 for (var x = 0; x < len; x++)
                 {
-                    _textBuffer.Append(string.Format(_formatX2, buffer[x]) + " ");
+                    text.Append(string.Format(_formatX2, buffer[x]) + " ");
                     newlineCount++;
 
                     if (newlineCount < type)
@@ -296,11 +294,11 @@ namespace LorusFree
                     }
 
                     newlineCount = 0;
-                    _textBuffer.Append(Environment.NewLine);
+                    text.Append(Environment.NewLine);
                 }
             }
 
-            return _textBuffer.ToString();
+            return text.ToString();
         }
 
         /// <summary>
@@ -327,8 +325,6 @@ namespace LorusFree
             }
 
             timer1.Stop();
-
-            System.TimeSpan Elapsed;
 
             SerialDataReceived();
 
@@ -464,28 +460,28 @@ namespace LorusFree
 
             // The elapsed time is shown as m:ss below one hour and h:m:ss above, for example 65 s
             // gives "1:05". Minutes are not zero-padded in the hour form.
-            Elapsed = _stopper.Elapsed;
+            var elapsed = _stopper.Elapsed;
 
-            if (Elapsed.Hours == 0)
+            if (elapsed.Hours == 0)
             {
-                if (Elapsed.Seconds < 10)
+                if (elapsed.Seconds < 10)
                 {
-                    toolStripStatusLabel3.Text = Elapsed.Minutes + ":0" + Elapsed.Seconds;
+                    toolStripStatusLabel3.Text = elapsed.Minutes + ":0" + elapsed.Seconds;
                 }
                 else
                 {
-                    toolStripStatusLabel3.Text = Elapsed.Minutes + ":" + Elapsed.Seconds;
+                    toolStripStatusLabel3.Text = elapsed.Minutes + ":" + elapsed.Seconds;
                 }                
             }
             else
             {
-                if (Elapsed.Seconds < 10)
+                if (elapsed.Seconds < 10)
                 {
-                    toolStripStatusLabel3.Text = Elapsed.Hours + ":" + Elapsed.Minutes + ":0" + Elapsed.Seconds;
+                    toolStripStatusLabel3.Text = elapsed.Hours + ":" + elapsed.Minutes + ":0" + elapsed.Seconds;
                 }
                 else
                 {
-                    toolStripStatusLabel3.Text = Elapsed.Hours + ":" + Elapsed.Minutes + ":" + Elapsed.Seconds;
+                    toolStripStatusLabel3.Text = elapsed.Hours + ":" + elapsed.Minutes + ":" + elapsed.Seconds;
                 }                
             }
         }
@@ -503,8 +499,6 @@ namespace LorusFree
 
             if (b != null && b.Length > 8)
             {
-                var i = b.Length;
-
                 var messageTmp1 = new StringBuilder();
 
                 // Clearing the view once it passes 1000 rows limits growth across repeated parses.
@@ -513,15 +507,14 @@ namespace LorusFree
                     listViewInfo.Items.Clear();
                 }
 
-                toolStripStatusLabel2.Text = "Bytes Counter: " + i;
+                toolStripStatusLabel2.Text = "Bytes Counter: " + b.Length;
 
                 _listSmlLines.Clear();
                 _listSMLitemsOBIS.Clear();
 
                 _loopCounter = 0;
 
-                var length = 100;
-                for (var k = 0; k < length; k++)
+                for (var k = 0; k < _loopListLen.Length; k++)
                 {
                     _loopListLen[k] = 0;
                 }
@@ -531,13 +524,13 @@ namespace LorusFree
                 var smlRecords = new List<SMLitem>(20);
 
                 SMLitem loopItem = null;
-                var parentID = new byte[1];
-                parentID[0] = 0xFF;
+                var itemBytes = new byte[1];
+                itemBytes[0] = 0xFF;
 
                 // A synthetic root list with Length 500 acts as the parent of top-level elements.
                 // Its length is large enough that the end-of-list check never pops the root on
                 // ordinary bodies.
-                var dummyItem = new SMLitem(7/*List Type*/, parentID, ref loopItem, _language)
+                var dummyItem = new SMLitem(7/*List Type*/, itemBytes, ref loopItem, _language)
                 {
                     Length = 500,
                     ListPosition = 0,
@@ -557,7 +550,7 @@ namespace LorusFree
                     var TL_compressed = (b[index] & 0x80) == 0x80;
                     const int type_mask = 0x70;
                     const int len_mask = 0x0F;
-                    var type_tmp = (byte)((uint)(b[index] & type_mask) >> 4);
+                    var type_tmp = (byte)((b[index] & type_mask) >> 4);
                     var len_tmp = (byte)(b[index] & len_mask);
 
                     if (TL_compressed)
@@ -583,14 +576,14 @@ namespace LorusFree
                         // of child elements, not a byte count.
                         if (TL_compressed)
                         {
-                            parentID = new[] { b[index++], b[index++] };
+                            itemBytes = new[] { b[index++], b[index++] };
                         }
                         else
                         {
-                            parentID = new[] { b[index++] };
+                            itemBytes = new[] { b[index++] };
                         }
 
-                        loopItem = new SMLitem(type_tmp, parentID, ref dummyItem, _language)
+                        loopItem = new SMLitem(type_tmp, itemBytes, ref dummyItem, _language)
                         {
                             ListPosition = posList,
                             Length = len_tmp,
@@ -606,7 +599,7 @@ namespace LorusFree
 
                         posList = -1;
 
-                        if (index >= i)
+                        if (index >= b.Length)
                         {
                             parsing = false;
                         }
@@ -623,21 +616,21 @@ namespace LorusFree
 
                         posList++;
 
-                        parentID = new byte[len_tmp];
+                        itemBytes = new byte[len_tmp];
                         for (var j = 0; j < len_tmp; j++)
                         {
                             // A length running past the end of the buffer stops parsing, and the
                             // record keeps a partly filled byte array.
-                            if (index >= i)
+                            if (index >= b.Length)
                             {
                                 parsing = false;
                                 break;
                             }
 
-                            parentID[j] = b[index++];
+                            itemBytes[j] = b[index++];
                         }
 
-                        loopItem = new SMLitem(type_tmp, parentID, ref dummyItem, _language) { Length = len_tmp };
+                        loopItem = new SMLitem(type_tmp, itemBytes, ref dummyItem, _language) { Length = len_tmp };
 
                         loopItem.ListPosition = posList;
 
@@ -655,7 +648,7 @@ namespace LorusFree
                             posList = loopIndexStack.Pop();
                         }
 
-                        if (index >= i)
+                        if (index >= b.Length)
                         {
                             parsing = false;
                         }
@@ -1007,9 +1000,9 @@ namespace LorusFree
                 toolStripStatusLabel1.Text = s;
                 return;
             }
-            catch (Exception exceptio)
+            catch (Exception exception)
             {
-                s = _ERROR + ": " + exceptio.Message;
+                s = _ERROR + ": " + exception.Message;
                 toolStripStatusLabel1.Text = s;
                 return;
             }
@@ -1020,7 +1013,7 @@ namespace LorusFree
                 listViewInfo.Items.Clear();
                 textBoxDecoded.Clear();
                 textBoxReceived.Clear();
-                toolStripStatusLabel1.Text = _DataReceiptionStarted;
+                toolStripStatusLabel1.Text = _DataReceptionStarted;
                 toolStripStatusLabel2.Text = "";
                 toolStripStatusLabel3.Text = "";
                 _stopper.Restart();
@@ -1077,28 +1070,28 @@ namespace LorusFree
                 _port1 = null;
             }
 
-            var Elapsed = _stopper.Elapsed;
+            var elapsed = _stopper.Elapsed;
 
-            if (Elapsed.Hours == 0)
+            if (elapsed.Hours == 0)
             {
-                if (Elapsed.Seconds < 10)
+                if (elapsed.Seconds < 10)
                 {
-                    toolStripStatusLabel3.Text = Elapsed.Minutes + ":0" + Elapsed.Seconds;
+                    toolStripStatusLabel3.Text = elapsed.Minutes + ":0" + elapsed.Seconds;
                 }
                 else
                 {
-                    toolStripStatusLabel3.Text = Elapsed.Minutes + ":" + Elapsed.Seconds;
+                    toolStripStatusLabel3.Text = elapsed.Minutes + ":" + elapsed.Seconds;
                 }
             }
             else
             {
-                if (Elapsed.Seconds < 10)
+                if (elapsed.Seconds < 10)
                 {
-                    toolStripStatusLabel3.Text = Elapsed.Hours + ":" + Elapsed.Minutes + ":0" + Elapsed.Seconds;
+                    toolStripStatusLabel3.Text = elapsed.Hours + ":" + elapsed.Minutes + ":0" + elapsed.Seconds;
                 }
                 else
                 {
-                    toolStripStatusLabel3.Text = Elapsed.Hours + ":" + Elapsed.Minutes + ":" + Elapsed.Seconds;
+                    toolStripStatusLabel3.Text = elapsed.Hours + ":" + elapsed.Minutes + ":" + elapsed.Seconds;
                 }
             }
 
