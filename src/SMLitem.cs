@@ -1,4 +1,3 @@
-using LorusFree;
 using System;
 using System.Text;
 

@@ -1,4 +1,3 @@
-using LorusFree;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -46,11 +45,11 @@ namespace LorusFree {
       _ListLen = listSMLitem.Count;
       byte ByteType;
       byte ByteLen;
-      byte E;
+      byte mask;
       byte[] bArr;
-      StringBuilder S_;
-      StringBuilder S_2;
-      int z = 0;
+      StringBuilder sbTmp;
+      StringBuilder sbTmpValue;
+      int index = 0;
 
       _isOK = false;
       try {
@@ -60,95 +59,95 @@ namespace LorusFree {
         _isOK = true;
         //==========================================================================================
         // OBIS Tab 1
-        S_ = new StringBuilder();
-        S_2 = new StringBuilder();
+        sbTmp = new StringBuilder();
+        sbTmpValue = new StringBuilder();
         bArr = listSMLitem[0].B;
         // A 7-byte name is a type-length byte plus six OBIS bytes; e.g. 07 01 00 01 08 00 FF gives
         // ObisFull "1-0:1.8.0*255" and Obis "1.8.0".
         if(bArr.Length == 7) {
-          z = 1;
-          S_.Append(bArr[z++].ToString() + "-");
-          S_.Append(bArr[z++].ToString() + ":");
-          S_.Append(bArr[z].ToString() + ".");
-          S_2.Append(bArr[z++].ToString() + ".");
-          S_.Append(bArr[z].ToString() + ".");
-          S_2.Append(bArr[z++].ToString() + ".");
-          S_.Append(bArr[z].ToString() + "*");
-          S_2.Append(bArr[z++].ToString());
-          S_.Append(bArr[z++].ToString());
-          _ObisFull = S_.ToString();
-          _Obis = S_2.ToString();
-          S_.Clear();
-          S_2.Clear();
+          index = 1;
+          sbTmp.Append(bArr[index++].ToString() + "-");
+          sbTmp.Append(bArr[index++].ToString() + ":");
+          sbTmp.Append(bArr[index].ToString() + ".");
+          sbTmpValue.Append(bArr[index++].ToString() + ".");
+          sbTmp.Append(bArr[index].ToString() + ".");
+          sbTmpValue.Append(bArr[index++].ToString() + ".");
+          sbTmp.Append(bArr[index].ToString() + "*");
+          sbTmpValue.Append(bArr[index++].ToString());
+          sbTmp.Append(bArr[index++].ToString());
+          _ObisFull = sbTmp.ToString();
+          _Obis = sbTmpValue.ToString();
+          sbTmp.Clear();
+          sbTmpValue.Clear();
         }
         if(listSMLitem.Count < 2) { return; }
-        z = 0;
+        index = 0;
         //==========================================================================================
         // OBIS Tab 2
         bArr = listSMLitem[1].B;
-        E = 128;
+        mask = 128;
         // Top bit set means a second length byte follows; its value is (low nibble * 16) + next
         // byte, held in a byte, so above 255 it wraps.
-        bool bitLen2Byte = (bArr[z] & E) == E;
-        E = 112; ByteType = (byte)((bArr[z] & E) >> 4);
-        E = 15;  ByteLen =  (byte)(bArr[z] & E);
+        bool bitLen2Byte = (bArr[index] & mask) == mask;
+        mask = 112; ByteType = (byte)((bArr[index] & mask) >> 4);
+        mask = 15;  ByteLen =  (byte)(bArr[index] & mask);
         if(bitLen2Byte) {
-          z++; ByteLen = (byte)((ByteLen * 16) + bArr[z]);
+          index++; ByteLen = (byte)((ByteLen * 16) + bArr[index]);
         }
-        z++;
+        index++;
         // The length counts the type-length byte itself, so 0 or 1 means no payload and ByteLen -
         // 1 bytes follow.
         if(ByteLen == 0 || ByteLen == 1) {
           _Status = "";
         } else {
-          for(int i = 1; i < ByteLen; i++) { S_.Append(string.Format(_formatX2, bArr[z++])); }
-          _Status = S_.ToString();
-          S_.Clear();
+          for(int i = 1; i < ByteLen; i++) { sbTmp.Append(string.Format(_formatX2, bArr[index++])); }
+          _Status = sbTmp.ToString();
+          sbTmp.Clear();
         }
         if(listSMLitem.Count < 3) { return; }
-        z = 0;
+        index = 0;
 
         //==========================================================================================
         // OBIS Tab 3
         bArr = listSMLitem[2].B;
         // Time entries of 3 bytes or fewer are skipped and ValueTime stays "".
         if(bArr.Length > 3) {
-          E = 128;
-          bool bitLen2Byte_3 = (bArr[z] & E) == E;
-          E = 112; ByteType = (byte)((bArr[z] & E) >> 4);
-          E = 15;  ByteLen =  (byte)(bArr[z] & E);
+          mask = 128;
+          bool bitLen2Byte_3 = (bArr[index] & mask) == mask;
+          mask = 112; ByteType = (byte)((bArr[index] & mask) >> 4);
+          mask = 15;  ByteLen =  (byte)(bArr[index] & mask);
           if(bitLen2Byte_3) {
-            z++; ByteLen = (byte)((ByteLen * 16) + bArr[z]);
+            index++; ByteLen = (byte)((ByteLen * 16) + bArr[index]);
           }
-          z++;
+          index++;
           if(ByteLen == 0 || ByteLen == 1) {
             _ValueTime = "";
           } else {
-            for(int i = 1; i < ByteLen; i++) { S_.Append(string.Format(_formatX2, bArr[z++])); }
-            _ValueTime = S_.ToString();
-            S_.Clear();
+            for(int i = 1; i < ByteLen; i++) { sbTmp.Append(string.Format(_formatX2, bArr[index++])); }
+            _ValueTime = sbTmp.ToString();
+            sbTmp.Clear();
           }
         }
 
         if(listSMLitem.Count < 4) return;
-        z = 0;
+        index = 0;
         //==========================================================================================
         // OBIS Tab 4
         bArr = listSMLitem[3].B;
-        E = 128;
+        mask = 128;
         if(bArr.Length > 1) {
-          bool bitLen2Byte_4 = (bArr[z] & E) == E;
-          E = 112; ByteType = (byte)((bArr[z] & E) >> 4);
-          E = 15;  ByteLen =  (byte)(bArr[z] & E);
+          bool bitLen2Byte_4 = (bArr[index] & mask) == mask;
+          mask = 112; ByteType = (byte)((bArr[index] & mask) >> 4);
+          mask = 15;  ByteLen =  (byte)(bArr[index] & mask);
           if(bitLen2Byte_4) {
-            z++; ByteLen = (byte)((ByteLen * 16) + bArr[z]);
+            index++; ByteLen = (byte)((ByteLen * 16) + bArr[index]);
           }
-          z++;
+          index++;
           if(ByteLen == 0 || ByteLen == 1) { ;
           } else {
             // Only the first payload byte is read as the unit code; codes 28, 31, 34 and unknown
             // codes leave the unit empty.
-            switch (bArr[z]) {
+            switch (bArr[index]) {
               case 27:
                 _EinheitOriginal = "W";
                 _Einheit = "W";
@@ -205,30 +204,30 @@ namespace LorusFree {
                 ;
                 break;
             }
-            z += (ByteLen - 1);
+            index += (ByteLen - 1);
           }
         }
 
         if(listSMLitem.Count < 5) return;
-        z = 0;
+        index = 0;
         //==========================================================================================
         // OBIS Tab 5
         bArr = listSMLitem[4].B;
-        E = 128;
+        mask = 128;
         if(bArr.Length > 1) {
-          bool bitLen2Byte_5 = (bArr[z] & E) == E;
-          E = 112; ByteType = (byte)((bArr[z] & E) >> 4);
-          E = 15;  ByteLen =  (byte)(bArr[z] & E);
+          bool bitLen2Byte_5 = (bArr[index] & mask) == mask;
+          mask = 112; ByteType = (byte)((bArr[index] & mask) >> 4);
+          mask = 15;  ByteLen =  (byte)(bArr[index] & mask);
           if(bitLen2Byte_5) {
-            z++; ByteLen = (byte)((ByteLen * 16) + bArr[z]);
+            index++; ByteLen = (byte)((ByteLen * 16) + bArr[index]);
           }
-          z++;
+          index++;
           if (ByteLen == 0 || ByteLen == 1) {
             _Scaler = 1;
           } else {
             // The scaler byte is a signed power of ten: 1..6 give 10^1..10^6, 255..245 give
             // 10^-1..10^-11, anything else gives 1.
-            switch (bArr[z]) {
+            switch (bArr[index]) {
               case 1:   _Scaler = 10;      _ScalerAsText = "10"; break;
               case 2:   _Scaler = 100;     _ScalerAsText = "100"; break;
               case 3:   _Scaler = 1000;    _ScalerAsText = "1000"; break;
@@ -248,26 +247,26 @@ namespace LorusFree {
               case 245: _Scaler = 0.00000000001M; _ScalerAsText = "0.00000000001"; break;
               default:  _Scaler = 1;       _ScalerAsText = "1"; break;
             }
-            z += (ByteLen - 1);
+            index += (ByteLen - 1);
           }
         }
 
         if(listSMLitem.Count < 6) return;
-        z = 0;
+        index = 0;
         //==========================================================================================
         // OBIS Tab 6
         bArr = listSMLitem[5].B;
-        E = 128;
+        mask = 128;
         if(bArr.Length > 1) {
-          bool bitLen2Byte_6 = (bArr[z] & E) == E;
-          E = 112; ByteType = (byte)((bArr[z] & E) >> 4);
-          E = 15;  ByteLen =  (byte)(bArr[z] & E);
+          bool bitLen2Byte_6 = (bArr[index] & mask) == mask;
+          mask = 112; ByteType = (byte)((bArr[index] & mask) >> 4);
+          mask = 15;  ByteLen =  (byte)(bArr[index] & mask);
           // The two-byte length counts both TL bytes; one is taken off, as the one-byte length
           // counts one.
           if(bitLen2Byte_6) {
-            z++; ByteLen = (byte)((ByteLen * 16) + bArr[z] - 1);
+            index++; ByteLen = (byte)((ByteLen * 16) + bArr[index] - 1);
           }
-          z++;
+          index++;
           if (ByteLen == 0 || ByteLen == 1) {
             _Wert = 0;
             _WertAsText = "";
@@ -279,10 +278,10 @@ namespace LorusFree {
                 decimal pot = 1;
                 // e.g. payload 01 00 with ByteLen 3 gives 1*256 + 0 = 256.
                 for(int q = ByteLen - 2; q > -1; q--) {
-                  _Wert += pot * (decimal)bArr[z + q];
+                  _Wert += pot * bArr[index + q];
                   pot *= 256;
                 }
-                if(ByteType == 5 && bArr[z] > 127) _Wert -= pot;
+                if(ByteType == 5 && bArr[index] > 127) _Wert -= pot;
                 // A scaler of exactly 1000 leaves a Wh value as it is, as Wh * 1000 / 1000 is kWh.
                 if(_Scaler != 1000 || _EinheitOriginal != "Wh") {
                   // For Wh the scaler is divided by 1000 to give kWh: raw 12345 with scaler 0.1
@@ -298,32 +297,32 @@ namespace LorusFree {
                 _Kommentar = "Manufacturer code";
                 for(int q = 1; q < ByteLen; q++) {
                   // Each byte is tried as a character; on failure its hex form is written instead.
-                  try { S_.Append(" " + Convert.ToChar(bArr[z]).ToString()); } catch { S_.Append(" " + string.Format(_formatX2, bArr[z])); }
-                  z++;
+                  try { sbTmp.Append(" " + Convert.ToChar(bArr[index]).ToString()); } catch { sbTmp.Append(" " + string.Format(_formatX2, bArr[index])); }
+                  index++;
                 }
               } else if(_Obis == "0.2.0") {
                 _Kommentar = "Firmware";
                 for(int q = 1; q < ByteLen; q++) {
-                  try { S_.Append(" " + Convert.ToChar(bArr[z]).ToString()); } catch { S_.Append(" " + string.Format(_formatX2, bArr[z])); }
-                  z++;
+                  try { sbTmp.Append(" " + Convert.ToChar(bArr[index]).ToString()); } catch { sbTmp.Append(" " + string.Format(_formatX2, bArr[index])); }
+                  index++;
                 }
               } else if(_Obis == "96.90.2") {
                 if(_Language == 1) _Kommentar = "Prüfsumme"; else
                   if(_Language == 2) _Kommentar = "Suma kontrolna"; else
                 _Kommentar = "Checksum";
                 for(int q = 1; q < ByteLen; q++) {
-                  try { S_.Append(" " + Convert.ToChar(bArr[z]).ToString()); } catch { S_.Append(" " + string.Format(_formatX2, bArr[z])); }
-                  z++;
+                  try { sbTmp.Append(" " + Convert.ToChar(bArr[index]).ToString()); } catch { sbTmp.Append(" " + string.Format(_formatX2, bArr[index])); }
+                  index++;
                 }
               } else {
                 for(int q = 1; q < ByteLen; q++) {
-                  S_.Append(" " + string.Format(_formatX2, bArr[z]));
-                  z++;
+                  sbTmp.Append(" " + string.Format(_formatX2, bArr[index]));
+                  index++;
                 }
               }
-              _WertAsText = (S_.ToString());
+              _WertAsText = (sbTmp.ToString());
             }
-            z += (ByteLen - 1);
+            index += (ByteLen - 1);
           }
         }
       } catch(Exception) {

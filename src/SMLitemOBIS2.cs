@@ -57,7 +57,7 @@ namespace LorusFree
 
             byte type;
             byte length;
-            byte indexOffset;
+            byte mask;
             byte[] bytes;
             //Für Konkatenation
             StringBuilder sbTmpValue = new StringBuilder();
@@ -113,12 +113,12 @@ namespace LorusFree
                 index = 0;
                 bytes = listSMLitem[1].B;
                 //immer ein Byte/2Stellen
-                indexOffset = 0x80;
+                mask = 0x80;
                 // SML type-length byte: bit 7 marks that the length continues in the next byte,
                 // bits 6..4 hold the type and bits 3..0 the length.
-                bool extended = (bytes[index] & indexOffset) == indexOffset;
-                indexOffset = 0x70;
-                type = (byte)((bytes[index] & indexOffset) >> 4);
+                bool extended = (bytes[index] & mask) == mask;
+                mask = 0x70;
+                type = (byte)((bytes[index] & mask) >> 4);
                 length = (byte)((bytes[index] & 0x0f));
                 if (extended)
                 {
@@ -164,10 +164,10 @@ namespace LorusFree
                 // _ValueTime empty.
                 if (bytes.Length > 3)
                 {
-                    indexOffset = 0x80;
-                    bool xbExtended = (bytes[index] & indexOffset) == indexOffset;
-                    indexOffset = 0x70;
-                    type = (byte)((bytes[index] & indexOffset) >> 4);
+                    mask = 0x80;
+                    bool xbExtended = (bytes[index] & mask) == mask;
+                    mask = 0x70;
+                    type = (byte)((bytes[index] & mask) >> 4);
                     length = (byte)((bytes[index] & (0x0f)));
                     if (xbExtended)
                     {
@@ -205,13 +205,13 @@ namespace LorusFree
                 // Wirkleistung = 27 freq mit 44 ?
                 index = 0;
                 bytes = listSMLitem[3].B;
-                indexOffset = 0x80;
+                mask = 0x80;
                 // A one-byte unit item has no data. The unit and Kommentar then stay empty.
                 if (bytes.Length > 1)
                 {
-                    bool bolExtended = (bytes[index] & indexOffset) == indexOffset;
-                    indexOffset = 0x70;
-                    type = (byte)((bytes[index] & indexOffset) >> 4);
+                    bool bolExtended = (bytes[index] & mask) == mask;
+                    mask = 0x70;
+                    type = (byte)((bytes[index] & mask) >> 4);
                     length = (byte)((bytes[index] & 0x0f));
                     if (bolExtended)
                     {
@@ -366,12 +366,12 @@ namespace LorusFree
                 //Schritt : Skalierung  05/XX --------------
                 index = 0;
                 bytes = listSMLitem[4].B;
-                indexOffset = 0x80;
+                mask = 0x80;
                 if (bytes.Length > 1)
                 {
-                    bool bxExtended = (bytes[index] & indexOffset) == indexOffset;
-                    indexOffset = 0x70;
-                    type = (byte)((bytes[index] & indexOffset) >> 4);
+                    bool bxExtended = (bytes[index] & mask) == mask;
+                    mask = 0x70;
+                    type = (byte)((bytes[index] & mask) >> 4);
                     length = (byte)((bytes[index] & 0x0f));
                     if (bxExtended)
                     {
@@ -480,12 +480,12 @@ namespace LorusFree
                 //Schritt :  06/XX  Wert ------------------
                 index = 0;
                 bytes = listSMLitem[5].B;
-                indexOffset = 0x80;
+                mask = 0x80;
                 if (bytes.Length > 1)
                 {
-                    bool bxExtended = (bytes[index] & indexOffset) == indexOffset;
-                    indexOffset = 0x70;
-                    type = (byte)((bytes[index] & indexOffset) >> 4);
+                    bool bxExtended = (bytes[index] & mask) == mask;
+                    mask = 0x70;
+                    type = (byte)((bytes[index] & mask) >> 4);
                     length = (byte)((bytes[index] & 0x0f));
                     // The two-byte length counts both TL bytes; one is taken off, as the one-byte
                     // length counts one.
