@@ -329,8 +329,8 @@ namespace LorusFree
             SerialDataReceived();
 
             var b = new byte[0];
-            var tmpBuffer = new List<byte>(_receiveBufferNew1Count);
-            var tmpBuffer1 = new List<byte>(_receiveBufferNew1Count);
+            var frame = new List<byte>(_receiveBufferNew1Count);
+            var body = new List<byte>(_receiveBufferNew1Count);
 
             lock (_lockObject1)
             {
@@ -354,14 +354,14 @@ namespace LorusFree
                             (_receiveBufferNew1[i + 6] == 0x01) &&
                             (_receiveBufferNew1[i + 7] == 0x01))
                         {
-                            tmpBuffer.Add(_receiveBufferNew1[i]);
-                            tmpBuffer.Add(_receiveBufferNew1[i + 1]);
-                            tmpBuffer.Add(_receiveBufferNew1[i + 2]);
-                            tmpBuffer.Add(_receiveBufferNew1[i + 3]);
-                            tmpBuffer.Add(_receiveBufferNew1[i + 4]);
-                            tmpBuffer.Add(_receiveBufferNew1[i + 5]);
-                            tmpBuffer.Add(_receiveBufferNew1[i + 6]);
-                            tmpBuffer.Add(_receiveBufferNew1[i + 7]);
+                            frame.Add(_receiveBufferNew1[i]);
+                            frame.Add(_receiveBufferNew1[i + 1]);
+                            frame.Add(_receiveBufferNew1[i + 2]);
+                            frame.Add(_receiveBufferNew1[i + 3]);
+                            frame.Add(_receiveBufferNew1[i + 4]);
+                            frame.Add(_receiveBufferNew1[i + 5]);
+                            frame.Add(_receiveBufferNew1[i + 6]);
+                            frame.Add(_receiveBufferNew1[i + 7]);
 
                             // The start escape is skipped, so the inner loop begins at the first
                             // body byte.
@@ -370,7 +370,7 @@ namespace LorusFree
                             for (; i + 7 < _receiveBufferNew1Count; i++)
                             {
                                 // The end escape is 1B 1B 1B 1B 1A. Its last three bytes are
-                                // copied to tmpBuffer unchecked.
+                                // copied to frame unchecked.
                                 if ((_receiveBufferNew1[i] == 0x1B) &&
                                     (_receiveBufferNew1[i + 1] == 0x1B) &&
                                     (_receiveBufferNew1[i + 2] == 0x1B) &&
@@ -378,23 +378,22 @@ namespace LorusFree
                                     (_receiveBufferNew1[i + 4] == 0x1A))
                                 {
                                     // telegramm end
-                                    tmpBuffer.Add(_receiveBufferNew1[i]);
-                                    tmpBuffer.Add(_receiveBufferNew1[i + 1]);
-                                    tmpBuffer.Add(_receiveBufferNew1[i + 2]);
-                                    tmpBuffer.Add(_receiveBufferNew1[i + 3]);
-                                    tmpBuffer.Add(_receiveBufferNew1[i + 4]);
-                                    tmpBuffer.Add(_receiveBufferNew1[i + 5]);
-                                    tmpBuffer.Add(_receiveBufferNew1[i + 6]);
-                                    tmpBuffer.Add(_receiveBufferNew1[i + 7]);
+                                    frame.Add(_receiveBufferNew1[i]);
+                                    frame.Add(_receiveBufferNew1[i + 1]);
+                                    frame.Add(_receiveBufferNew1[i + 2]);
+                                    frame.Add(_receiveBufferNew1[i + 3]);
+                                    frame.Add(_receiveBufferNew1[i + 4]);
+                                    frame.Add(_receiveBufferNew1[i + 5]);
+                                    frame.Add(_receiveBufferNew1[i + 6]);
+                                    frame.Add(_receiveBufferNew1[i + 7]);
                                     i = i + 8;
                                     isDataFull = true;
                                     break;
                                 }
-                                // tmpBuffer holds the whole frame for display. tmpBuffer1 holds
-                                // only the body between the escapes, which is what the parser
-                                // receives.
-                                tmpBuffer.Add(_receiveBufferNew1[i]);
-                                tmpBuffer1.Add(_receiveBufferNew1[i]);
+                                // The whole frame is kept for display, and the body between
+                                // the escapes, which is what the parser receives.
+                                frame.Add(_receiveBufferNew1[i]);
+                                body.Add(_receiveBufferNew1[i]);
 
                                 if (isDataFull)
                                 {
@@ -407,20 +406,20 @@ namespace LorusFree
 
                     // A start escape without an end escape in the same read leaves isDataFull
                     // false. The partial frame is then dropped and the next read starts over.
-                    if ((tmpBuffer.Count > 0) & isDataFull)
+                    if ((frame.Count > 0) & isDataFull)
                     {
-                        b = new byte[tmpBuffer.Count];
+                        b = new byte[frame.Count];
 
                         var bb = 0;
-                        foreach (var bt in tmpBuffer)
+                        foreach (var bt in frame)
                         {
                             b[bb++] = bt;
                         }
 
-                        var bodyBuffer = new byte[tmpBuffer1.Count];
+                        var bodyBuffer = new byte[body.Count];
 
                         bb = 0;
-                        foreach (var bt in tmpBuffer1)
+                        foreach (var bt in body)
                         {
                             bodyBuffer[bb++] = bt;
                         }
@@ -499,7 +498,7 @@ namespace LorusFree
 
             if (b != null && b.Length > 8)
             {
-                var messageTmp1 = new StringBuilder();
+                var decoded = new StringBuilder();
 
                 // Clearing the view once it passes 1000 rows limits growth across repeated parses.
                 if (listViewInfo.Items.Count > 1000)
@@ -530,7 +529,7 @@ namespace LorusFree
                 // A synthetic root list with Length 500 acts as the parent of top-level elements.
                 // Its length is large enough that the end-of-list check never pops the root on
                 // ordinary bodies.
-                var dummyItem = new SMLitem(7/*List Type*/, itemBytes, ref loopItem, _language)
+                var parentList = new SMLitem(7/*List Type*/, itemBytes, ref loopItem, _language)
                 {
                     Length = 500,
                     ListPosition = 0,
@@ -567,7 +566,7 @@ namespace LorusFree
                         // this list has received all its entries.
                         posList++;
 
-                        loopsStack.Push(dummyItem);
+                        loopsStack.Push(parentList);
                         loopIndexStack.Push(posList);
 
                         _loopCounter++;
@@ -583,7 +582,7 @@ namespace LorusFree
                             itemBytes = new[] { b[index++] };
                         }
 
-                        loopItem = new SMLitem(type_tmp, itemBytes, ref dummyItem, _language)
+                        loopItem = new SMLitem(type_tmp, itemBytes, ref parentList, _language)
                         {
                             ListPosition = posList,
                             Length = len_tmp,
@@ -593,7 +592,7 @@ namespace LorusFree
 
                         // From here on, following elements are children of the new list, and their
                         // positions restart at 0.
-                        dummyItem = loopItem;
+                        parentList = loopItem;
 
                         smlRecords.Add(loopItem);
 
@@ -630,21 +629,21 @@ namespace LorusFree
                             itemBytes[j] = b[index++];
                         }
 
-                        loopItem = new SMLitem(type_tmp, itemBytes, ref dummyItem, _language) { Length = len_tmp };
+                        loopItem = new SMLitem(type_tmp, itemBytes, ref parentList, _language) { Length = len_tmp };
 
                         loopItem.ListPosition = posList;
 
                         loopItem.LoopDeep = loopsStack.Count;
 
-                        loopItem.LoopName = dummyItem.LoopName;
+                        loopItem.LoopName = parentList.LoopName;
 
                         smlRecords.Add(loopItem);
 
                         // After the last child of the current list, its saved parent and position
                         // come back. Only one level is popped per element.
-                        if (posList >= dummyItem.Length - 1 && loopsStack.Count > 0)
+                        if (posList >= parentList.Length - 1 && loopsStack.Count > 0)
                         {
-                            dummyItem = loopsStack.Pop();
+                            parentList = loopsStack.Pop();
                             posList = loopIndexStack.Pop();
                         }
 
@@ -655,7 +654,7 @@ namespace LorusFree
                     }
                 } while (parsing);
 
-                messageTmp1.Clear();
+                decoded.Clear();
 
                 // skipNext is never set to true in this method, so every record is printed.
                 var skipNext = false;
@@ -668,13 +667,13 @@ namespace LorusFree
                     }
                     else
                     {
-                        messageTmp1.AppendLine(record.ToString());
+                        decoded.AppendLine(record.ToString());
                     }
                 }
 
-                messageTmp1.AppendLine("------------------");
+                decoded.AppendLine("------------------");
 
-                textBoxDecoded.Text = messageTmp1.ToString();
+                textBoxDecoded.Text = decoded.ToString();
 
                 var subRecord = new List<SMLitem>(10);
 
