@@ -1,10 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices;
 using System.ComponentModel;
-using Microsoft.Win32;
-using System.Runtime.Remoting;
 
 namespace LorusFree
 {
