@@ -2436,8 +2436,7 @@ namespace LorusFree
                             for (int m = 0; m < 8; m++)
                             {
                                 ziffern[x] = digit;
-                                received = new string(ziffern);
-                                serialnumbers.Remove(received);
+                                serialnumbers.Remove(new string(ziffern));
                                 x--;
                                 if (x == -1)
                                 {
