@@ -362,8 +362,8 @@ namespace LorusFree
 
         /// <summary>
         /// Creates the output folders, loads the device table and checks the library version. If
-        /// any folder cannot be created, or the library version does not start with Program._Version, the
-        /// form closes before any control is set up.
+        /// any folder cannot be created, or the library version does not start with
+        /// Program._Version, the form closes before any control is set up.
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
         {
